@@ -1,0 +1,36 @@
+using JetBrains.Annotations;
+using UnityEngine;
+using assets.scripts;
+
+public class BallSpriteReplacer : MonoBehaviour
+{
+    public BallSprite BallSprite;
+    public Color Color;
+
+    [UsedImplicitly]
+    private void OnEnable()
+    {
+        // The event is hooked only when this sprite is the saved choice when enabled. Changing the
+        // choice between enable and disable leaves the handler attached.
+        var ball = BallSelector.GetSelectedFromDb();
+        if (ball != BallSprite)
+            return;
+
+        Ball.OnBallStart += ReplaceSprite;
+    }
+
+    [UsedImplicitly]
+    private void OnDisable()
+    {
+        var ball = BallSelector.GetSelectedFromDb();
+        if (ball != BallSprite)
+            return;
+
+        Ball.OnBallStart -= ReplaceSprite;
+    }
+
+    private void ReplaceSprite(SpriteRenderer spriterenderer)
+    {
+        spriterenderer.color = Color;
+    }
+}

@@ -1,0 +1,11 @@
+using System;
+// ReSharper disable once CheckNamespace
+    public class DisableNotificationBtn : UnityEngine.MonoBehaviour
+    {
+        public static event Action OnClick;
+        public void Click()
+        {
+            // Only raises the event. Listeners do the actual work.
+            if (OnClick != null) OnClick();
+        }
+    }

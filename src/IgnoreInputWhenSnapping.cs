@@ -1,0 +1,37 @@
+using UnityEngine;
+
+public class IgnoreInputWhenSnapping : MonoBehaviour
+{
+    private StoreInputHandler _inputHandler;
+
+    private void OnEnable()
+    {
+        PanningOnlyCamera.OnEaseStart += IgnoreInput;
+        CircleSnapper.OnSnapEnd += AllowInput;
+    }
+
+    private void OnDisable()
+    {
+        PanningOnlyCamera.OnEaseStart -= IgnoreInput;
+        CircleSnapper.OnSnapEnd -= AllowInput;
+    }
+
+    private void Start()
+    {
+        _inputHandler = GetComponent<StoreInputHandler>();
+    }
+
+    /// <summary>
+    /// Input stays off from the start of camera easing until a snap ends; without a snap end it
+    /// stays off.
+    /// </summary>
+    private void IgnoreInput(GameObject o)
+    {
+        _inputHandler.ReadInput = false;
+    }
+
+    private void AllowInput(CircleSnapper gridsnapper, float angle)
+    {
+        _inputHandler.ReadInput = true;
+    }
+}
