@@ -1,0 +1,172 @@
+// Stand-in for the Unity engine's UI, scenes, analytics and other small namespaces. UI elements hold
+// their values; nothing is drawn. Analytics events are kept for the host to read.
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine.UI
+{
+    public class Graphic : Behaviour
+    {
+        public Color color = Color.white;
+        public Material material;
+    }
+
+    public class Text : Graphic
+    {
+        public string text = "";
+    }
+
+    public class Image : Graphic
+    {
+        public Sprite sprite;
+        public float fillAmount = 1;
+    }
+
+    public class Button : Behaviour
+    {
+        public bool interactable = true;
+
+        /// <summary>The button's own graphic.</summary>
+        public Image image
+        {
+            get { return GetComponent<Image>(); }
+        }
+    }
+
+    public class Toggle : Behaviour
+    {
+        public bool isOn;
+    }
+
+    public class CanvasScaler : Behaviour
+    {
+        private Vector2 _referenceResolution = new Vector2(800, 600);
+
+        /// <summary>Setting it scales the canvas so the reference height fills the screen's height.</summary>
+        public Vector2 referenceResolution
+        {
+            get { return _referenceResolution; }
+            set
+            {
+                _referenceResolution = value;
+                GetComponent<Canvas>().scaleFactor = Screen.height / value.y;
+            }
+        }
+    }
+
+    public interface ICanvasRaycastFilter
+    {
+        bool IsRaycastLocationValid(Vector2 sp, Camera eventCamera);
+    }
+}
+
+namespace UnityEngine
+{
+    public class Canvas : Behaviour
+    {
+        public float scaleFactor = 1;
+    }
+
+    public static class RectTransformUtility
+    {
+        /// <summary>Whether a screen point lies in the rect of an element of a screen-space overlay canvas,
+        /// whose world units are screen pixels.</summary>
+        public static bool RectangleContainsScreenPoint(RectTransform rect, Vector2 screenPoint)
+        {
+            var corners = new Vector3[4];
+            rect.GetWorldCorners(corners);
+            var xs = corners.Select(c => c.x).ToArray();
+            var ys = corners.Select(c => c.y).ToArray();
+            return screenPoint.x >= xs.Min() && screenPoint.x <= xs.Max() && screenPoint.y >= ys.Min() &&
+                   screenPoint.y <= ys.Max();
+        }
+    }
+}
+
+namespace UnityEngine.SceneManagement
+{
+    public struct Scene
+    {
+        public string name { get; internal set; }
+    }
+
+    public static class SceneManager
+    {
+        private static string _active = "";
+
+        /// <summary>Destroys every object not kept by DontDestroyOnLoad and makes the named scene active;
+        /// the host builds what the scene holds.</summary>
+        public static void LoadScene(string sceneName)
+        {
+            foreach (var go in EngineLoop.Objects.ToArray())
+                if (go.transform.parent == null && !go.KeptOnLoad) go.DestroyNow();
+            _active = sceneName;
+            Time.LevelLoaded();
+        }
+
+        public static Scene GetActiveScene()
+        {
+            return new Scene {name = _active};
+        }
+
+        /// <summary>Host side: names the scene the host is building, without a load.</summary>
+        public static void SetActiveSceneName(string sceneName) // host side
+        {
+            _active = sceneName;
+        }
+
+        internal static void ResetForHost()
+        {
+            _active = "";
+        }
+    }
+}
+
+namespace UnityEngine.Analytics
+{
+    public enum AnalyticsResult
+    {
+        Ok
+    }
+
+    public static class Analytics
+    {
+        public static readonly List<KeyValuePair<string, IDictionary<string, object>>> Events =
+            new List<KeyValuePair<string, IDictionary<string, object>>>(); // host side
+
+        public static AnalyticsResult CustomEvent(string customEventName)
+        {
+            return CustomEvent(customEventName, new Dictionary<string, object>());
+        }
+
+        public static AnalyticsResult CustomEvent(string customEventName, IDictionary<string, object> eventData)
+        {
+            Events.Add(new KeyValuePair<string, IDictionary<string, object>>(customEventName, eventData));
+            return AnalyticsResult.Ok;
+        }
+
+        internal static void ResetForHost()
+        {
+            Events.Clear();
+        }
+    }
+}
+
+namespace UnityEngine.EventSystems
+{
+    /// <summary>InputHandler imports this namespace; the game calls nothing in it.</summary>
+    public class EventSystem : Behaviour
+    {
+    }
+}
+
+namespace UnityEngine.Serialization
+{
+    [System.AttributeUsage(System.AttributeTargets.Field)]
+    public class FormerlySerializedAsAttribute : System.Attribute
+    {
+        public FormerlySerializedAsAttribute(string oldName)
+        {
+        }
+    }
+}
