@@ -9,7 +9,6 @@ public class IsJumping : StateMachineBehaviour {
 	private bool _active;
 
 	public delegate void HitBallInAir (Transform ball);
-	[ItemNotNull]
 	public static event HitBallInAir OnHitBallInAir;
 
 	[UsedImplicitly]

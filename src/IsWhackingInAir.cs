@@ -4,7 +4,6 @@ using UnityEngine;
 public class IsWhackingInAir : StateMachineBehaviour {
 	
 	public delegate void HitBallInAir (Transform ball);
-	[ItemNotNull]
 	public static event HitBallInAir OnHitBallInAir;
 
 	private bool _active;

@@ -4,7 +4,6 @@ using UnityEngine;
 public class IsWhackingOnGround : StateMachineBehaviour {
 	
 	public delegate void HitBallOnGround ();
-	[JetBrains.Annotations.ItemNotNull]
 	public static event HitBallOnGround OnHitBallOnGround;
 
 	private bool _active;

@@ -84,7 +84,7 @@ public class NotificationToggler : MonoBehaviour
         // neither scheduling nor cancelling happens.
         if (_state == BossScreenState.State.NotSet || _startTime == DateTime.MinValue) return;
 
-        if (IsNotificationAllowed() && _state == BossScreenState.State.NotUnlocked)
+        if (IsNotificationAllowed() && _state == BossScreenState.State.Locked)
         {
             ScheduleNotification();
         }
