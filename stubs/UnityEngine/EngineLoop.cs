@@ -68,6 +68,12 @@ namespace UnityEngine
             Application.ResetForHost();
             AudioListener.volume = 1;
             Random.InitState(0);
+            Social.ResetForHost();
+            GooglePlayGames.PlayGamesPlatform.ResetForHost();
+            VoxelBusters.NativePlugins.NPBinding.ResetForHost();
+            AppAdvisory.SharingSystem.VSSHARE.ResetForHost();
+            IronSource.ResetForHost();
+            Tenjin.ResetForHost();
         }
 
         internal static IEnumerable<Component> AllComponents()
