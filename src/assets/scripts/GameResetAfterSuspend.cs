@@ -93,6 +93,7 @@ namespace assets.scripts {
             }
 
             var diffInSeconds = (int)(System.DateTime.Now - _suspendTime).TotalSeconds;
+            _suspendTime = System.DateTime.MinValue;
 
             HandleNewSessionReporting(diffInSeconds);
 
@@ -115,8 +116,8 @@ namespace assets.scripts {
         }
 
         static void HandleNewSessionReporting(int diffInSeconds) {
-            // Strictly more than 300 s, while the reset happens at 300 s or more.
-            if (diffInSeconds > FiveMinutes) {
+            // 300 s or more, as for the reset.
+            if (diffInSeconds >= FiveMinutes) {
                 TenjinAppOpen.ReportAppOpen();
             }
         }
