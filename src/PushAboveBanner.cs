@@ -5,7 +5,8 @@ using UnityEngine;
 /// <summary>
 /// Decides at Start whether a bottom banner fits the screen. Where it does, moves this UI up by the
 /// banner's height so the banner does not cover it; on a screen too short, the banner is to be
-/// hidden and the UI stays where it is. Either way the UI is then in place.
+/// hidden and the UI stays where it is. Either way the UI is in place once the canvas has shrunk to
+/// fit (ShrinkCanvasUntilFullyVisible), and OnPushedAboveBanner then tells so.
 /// </summary>
 public class PushAboveBanner : MonoBehaviour
 {
@@ -24,6 +25,18 @@ public class PushAboveBanner : MonoBehaviour
     public float BannerHeightToScreenHeight;
 
     [UsedImplicitly]
+    private void OnEnable()
+    {
+        ShrinkCanvasUntilFullyVisible.OnCanvasShrinkDone += HandleCanvasShrinkDone;
+    }
+
+    [UsedImplicitly]
+    private void OnDisable()
+    {
+        ShrinkCanvasUntilFullyVisible.OnCanvasShrinkDone -= HandleCanvasShrinkDone;
+    }
+
+    [UsedImplicitly]
     private void Start()
     {
         var heightToWidth = (float)Screen.height / Screen.width;
@@ -36,7 +49,21 @@ public class PushAboveBanner : MonoBehaviour
             if (OnScreenBigEnoughForBanner != null) OnScreenBigEnoughForBanner();
             PushUp();
         }
+    }
 
+    /// <summary>
+    /// The menu ball that waits for this signal (MoveBallToPlaceAndShowAfterMenuIn) stores the shrink
+    /// factor from the canvas's own event, which comes after this static one, so the signal follows
+    /// on the next frame.
+    /// </summary>
+    private void HandleCanvasShrinkDone(float shrinkFactor)
+    {
+        ShrinkCanvasUntilFullyVisible.OnCanvasShrinkDone -= HandleCanvasShrinkDone;
+        Invoke(nameof(SignalInPlace), 0f);
+    }
+
+    private void SignalInPlace()
+    {
         if (OnPushedAboveBanner != null) OnPushedAboveBanner();
     }
 
