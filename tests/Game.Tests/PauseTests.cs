@@ -16,6 +16,11 @@ public class PauseTests
         get { return Tenjin.getInstance("YOUR_TENJIN_API_KEY").Connects; }
     }
 
+    static string Scene
+    {
+        get { return UnityEngine.SceneManagement.SceneManager.GetActiveScene().name; }
+    }
+
     public PauseTests()
     {
         EngineLoop.Reset();
@@ -97,9 +102,9 @@ public class PauseTests
         Assert.Equal(1f, Time.timeScale);
         Host.Frames(15);
         Assert.False(menu.activeSelf);
-        Assert.Equal("game_synotra", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+        Assert.Equal("game_synotra", Scene);
         Host.Frames(50);
-        Assert.Equal("splash", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+        Assert.Equal("splash", Scene);
     }
 
     [Fact]
@@ -111,11 +116,16 @@ public class PauseTests
         Assert.Equal(0.1f, Time.timeScale);
         Assert.Empty(Connects);
 
-        new GameObject("Resume").AddComponent<ResumeButton>().Click();
+        menu.GetComponent<PauseMenuAnimation>().PauseGame();
         Suspend(600);
         Assert.Single(Connects);
         Host.Frames(61);
-        Assert.Equal("splash", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+        Assert.Equal("splash", Scene);
+        var splash = Host.New("Splash");
+        splash.With<ResetTimeScale>();
+        splash.SetActive(true);
+        Host.Frames(1);
+        Assert.Equal(1f, Time.timeScale);
     }
 
     [Theory]
@@ -128,7 +138,7 @@ public class PauseTests
         Assert.Equal(!reset, menu.activeSelf);
         Assert.Equal(reset ? 1 : 0, Connects.Count);
         Host.Frames(61);
-        Assert.Equal(reset ? "splash" : "game_synotra", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+        Assert.Equal(reset ? "splash" : "game_synotra", Scene);
     }
 
     [Fact]
@@ -137,7 +147,7 @@ public class PauseTests
         Build(true);
         Suspend(600);
         Host.Frames(61);
-        Assert.Equal("consent_check", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+        Assert.Equal("consent_check", Scene);
     }
 
     [Fact]
