@@ -27,7 +27,7 @@ public class GameScene
     public Text Combos, HighScore, BestScore, TotalScore;
     public CanJump CanJump;
 
-    public static GameScene Build()
+    public static GameScene Build(System.Action<GameScene> addBeforeActivation = null)
     {
         UnityEngine.SceneManagement.SceneManager.SetActiveSceneName("game_synotra");
         var s = new GameScene();
@@ -157,6 +157,8 @@ public class GameScene
         roots.Add(s.GameOverUi);
         roots.Add(summary);
 
+        // Objects a test adds here wake with the scene, before any Start (as the player's first serving).
+        if (addBeforeActivation != null) addBeforeActivation(s);
         foreach (var root in roots) root.SetActive(true);
         summary.SetActive(false);
         s.GameOverUi.SetActive(false);
