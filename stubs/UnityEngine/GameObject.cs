@@ -73,6 +73,8 @@ namespace UnityEngine
             if (!activeInHierarchy) return;
             foreach (var c in Components.ToArray())
             {
+                var ps = c as ParticleSystem;
+                if (ps != null && ps.playOnAwake && !c.Destroyed) ps.Play();
                 var b = c as Behaviour;
                 if (b == null || c.Destroyed) continue;
                 if (!activeInHierarchy) return;

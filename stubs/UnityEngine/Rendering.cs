@@ -60,6 +60,7 @@ namespace UnityEngine
     public class ParticleSystem : Component
     {
         public bool isPlaying { get; private set; }
+        public bool playOnAwake = true; // host side: the scene's Play On Awake; it plays each time its object wakes
         private bool _emitting = true;
         private float _startSpeedMultiplier = 1;
         private float _startLifetimeMultiplier = 1;
