@@ -108,7 +108,7 @@ public class MissionBanner : MonoBehaviour {
 	}
 
 	private void HideLock(GameObject avatarInBanner) {
-		foreach (Transform child in avatarInBanner.GetComponentsInChildren<Transform>()) {
+		foreach (Transform child in avatarInBanner.GetComponentsInChildren<Transform>(true)) {
 			// Only the first child named ui_more is hidden; the banner copy shows the avatar
 			// without its lock.
 			if (child.gameObject.name != "ui_more") {

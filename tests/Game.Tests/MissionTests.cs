@@ -30,6 +30,7 @@ public class MissionTests
         var prefab = Host.New("Avatar");
         prefab.With<RectTransform>();
         Host.New("ui_more", prefab);
+        prefab.SetActive(true); // a prefab asset is active
         var position = Host.New("Position").With<RectTransform>();
         var go = Host.New("Banner");
         var banner = go.With<MissionBanner>(b =>
@@ -53,7 +54,7 @@ public class MissionTests
     {
         Mission(typeof(WhackBoyMission), PlayerAvatar.WhackBoy);
         Mission(typeof(CaptainFriendshipMission), PlayerAvatar.CaptainFriendship);
-        Mission(typeof(EveningElfMission), PlayerAvatar.EveningElf);
+        Mission(typeof(EveningElfMission), PlayerAvatar.EveningElf); // done at the miss: 20 whacks, not 21
         var s = GameScene.Build();
         s.Player.SceneLoader = s.Player.gameObject.With<SceneLoader>();
         var banner = Banner();
@@ -68,6 +69,7 @@ public class MissionTests
         Assert.True(banner.Panel.activeSelf);
         Assert.Equal("who WhackBoy", banner.CharacterText.text);
         Assert.Equal("did WhackBoy", banner.MissionText.text);
+        Assert.False(banner.Panel.GetComponentsInChildren<Transform>(true).First(t => t.name == "ui_more").gameObject.activeSelf);
 
         Host.Enter(s.Ball, s.MissZone);
         EngineLoop.Run(2);
@@ -113,6 +115,7 @@ public class MissionTests
     [InlineData(typeof(CalamityRodentMission), PlayerAvatar.CalamityRodent, 0, false)]
     public void EachMissionCompletesOnItsOwnRuleAndOnlyThenHoldsTheGameOver(Type kind, PlayerAvatar avatar, int n, bool completes)
     {
+        var late = DateTime.Now.Hour >= 22;
         // n is the games counted with this one, or the late games so far with this one, or the
         // seconds after the serve, or the gear still locked, or whether sign-in works, or the hits.
         PlayerPrefs.SetInt("GameCountKey", n - 1);
@@ -139,7 +142,8 @@ public class MissionTests
         Host.Enter(s.Ball, s.MissZone);
         EngineLoop.Run(10, 0.5f);
 
-        completes = completes && (kind != typeof(AnarchyGirlMission) || DateTime.Now.Hour >= 22);
+        // Anarchy Girl's games count only from 22:00 on the device clock.
+        completes = completes && (kind != typeof(AnarchyGirlMission) || late);
         Assert.Equal(completes, !MissionListener.IsLocked(avatar));
         Assert.Equal(completes, PlayerSelector.IsSelected(avatar));
         Assert.Equal(!completes, s.PlayerAnimator.GetBool("missed"));
