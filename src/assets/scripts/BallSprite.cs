@@ -1,13 +1,13 @@
 namespace assets.scripts
 {
     /// <summary>
-    /// Ball skins. The name is the stored unlock and selection key; none is never locked and
-    /// HappyFace is selected while nothing is stored.
+    /// Ball skins. The name is the stored unlock and selection key. The starting skin goes by
+    /// two names: none (never locked, GearLocker) and HappyFace (selected while nothing is stored).
     /// </summary>
     public enum BallSprite
     {
         none,
-        HappyFace,
+        HappyFace = none,
         FireBall,
         SnowBall
     }

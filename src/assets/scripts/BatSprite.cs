@@ -1,13 +1,13 @@
 namespace assets.scripts
 {
     /// <summary>
-    /// Bat skins. The name is the stored unlock and selection key; none is never locked and
-    /// HappyFace is selected while nothing is stored.
+    /// Bat skins. The name is the stored unlock and selection key. The starting skin goes by
+    /// two names: none (never locked, GearLocker) and HappyFace (selected while nothing is stored).
     /// </summary>
     public enum BatSprite
     {
         none,
-        HappyFace,
+        HappyFace = none,
         Hammer,
         Guitar
     }
