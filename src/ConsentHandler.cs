@@ -152,9 +152,11 @@ using UnityEngine.SceneManagement;
             var consentKey = GetConsentKey(consentTarget);
             var dateKey = GetDateKey(consentTarget);
 
-            // A refusal stores 0 and a "0" date and returns without calling LoadConsents.
+            // A refusal stores 0 and a "0" date, and sets the cache itself instead of calling
+            // LoadConsents.
             if (!isConsent)
             {
+                _consents[consentTarget] = false;
                 PlayerPrefs.SetInt(consentKey, 0);
                 PlayerPrefs.SetString(dateKey, "0");
                 PlayerPrefs.Save();
