@@ -91,8 +91,8 @@ public class CloudHighScore : MonoBehaviour {
         _timeScope = timeScope;
         // Allows one retry per load in LoadScoresHandler.
         _didTry = false;
-        // Timeout: the error event fires after 10 seconds unless cancelled, and only the LoadUsers
-        // callback cancels it.
+        // Timeout: the error event fires after 10 seconds unless cancelled by the leaderboard being
+        // shown or by the LoadUsers callback.
         Invoke("HandleGameCenterLoginError", 10);
         Social.localUser.Authenticate(ProcessAuthentication);
     }
@@ -225,6 +225,7 @@ public class CloudHighScore : MonoBehaviour {
         yield return new WaitForSeconds(2.0f);
         // After a 2 second wait, opens Play Games' own leaderboard UI for this id and then raises
         // OnHighScoreAndroid.
+        CancelInvoke("HandleGameCenterLoginError");
         PlayGamesPlatform.Instance.ShowLeaderboardUI(_leaderboard.id);
         if (OnHighScoreAndroid != null) {
             OnHighScoreAndroid();
@@ -286,7 +287,7 @@ public class CloudHighScore : MonoBehaviour {
             if (_timeScope == TimeScope.AllTime) {
                 SaveAllTimeRank(localUserScore.rank);
             }
-            // The 10 second timeout is cancelled only on this success path.
+            // The 10 second timeout is cancelled on this success path.
             CancelInvoke("HandleGameCenterLoginError");
             FireOnHighScoreFetched(localUserScore, leaderboardScores, localNames);
         });

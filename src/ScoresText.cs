@@ -6,7 +6,9 @@ using UnityEngine.UI;
 
 /// <summary>
 /// Lists the fetched leaderboard: one line per top score (rank, name, score), and the user's own
-/// line, which is marked when the user has a rank. Cleared while a new scope loads or on error.
+/// line, which is marked when the user has a rank. Cleared while a new scope loads or on error; an
+/// error also shows the error text (its message set by HighScoreErrorText), which a fetch or a new
+/// scope hides again.
 /// </summary>
 public class ScoresText : MonoBehaviour
 {
@@ -16,6 +18,7 @@ public class ScoresText : MonoBehaviour
 
     public Text TopScoresText;
     public Text UserScoreText;
+    public GameObject ErrorText;
 
     /// <summary>
     /// Longer names are cut and end in "..."; 0 keeps names whole.
@@ -26,7 +29,7 @@ public class ScoresText : MonoBehaviour
     private void OnEnable()
     {
         CloudHighScore.OnHighScoreFetched += ShowScores;
-        CloudHighScore.OnHighScoreError += Clear;
+        CloudHighScore.OnHighScoreError += ShowError;
         TimeScopeBtn.OnTimeScopeChange += Clear;
     }
 
@@ -34,7 +37,7 @@ public class ScoresText : MonoBehaviour
     private void OnDisable()
     {
         CloudHighScore.OnHighScoreFetched -= ShowScores;
-        CloudHighScore.OnHighScoreError -= Clear;
+        CloudHighScore.OnHighScoreError -= ShowError;
         TimeScopeBtn.OnTimeScopeChange -= Clear;
     }
 
@@ -43,6 +46,7 @@ public class ScoresText : MonoBehaviour
     /// </summary>
     private void ShowScores(IScore userScore, IScore[] topTenScores, string[] names)
     {
+        ErrorText.SetActive(false);
         var lines = new StringBuilder();
         for (var i = 0; i < topTenScores.Length; i++)
         {
@@ -63,7 +67,14 @@ public class ScoresText : MonoBehaviour
 
     private void Clear(TimeScope timeScope)
     {
+        ErrorText.SetActive(false);
         Clear();
+    }
+
+    private void ShowError()
+    {
+        Clear();
+        ErrorText.SetActive(true);
     }
 
     private void Clear()
