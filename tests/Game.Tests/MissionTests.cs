@@ -120,8 +120,8 @@ public class MissionTests
         // seconds after the serve, or the gear still locked, or whether sign-in works, or the hits.
         PlayerPrefs.SetInt("GameCountKey", n - 1);
         PlayerPrefs.SetInt("AnarchyGameCountKey", n - 1);
-        for (var i = 1; i <= 3 && kind == typeof(OpulentOliverMission); i++) GearLocker.Unlock((BallSprite) i);
-        for (var i = 1; i <= 3 - n && kind == typeof(OpulentOliverMission); i++) GearLocker.Unlock((BatSprite) i);
+        for (var i = 1; i <= 2 && kind == typeof(OpulentOliverMission); i++) GearLocker.Unlock((BallSprite) i);
+        for (var i = 1; i <= 2 - n && kind == typeof(OpulentOliverMission); i++) GearLocker.Unlock((BatSprite) i);
         GooglePlayGames.PlayGamesPlatform.SignInFails = n == 0;
         Mission(kind, avatar);
         var s = GameScene.Build();
