@@ -17,6 +17,8 @@ namespace UnityEngine
         private static readonly List<KeyValuePair<float, Action>> Timers = new List<KeyValuePair<float, Action>>();
         private static readonly Dictionary<string, MethodInfo> MessageCache = new Dictionary<string, MethodInfo>();
         private static int _frame;
+        private static int _dispatchDepth;
+        private static readonly List<Object> PendingDestroys = new List<Object>();
 
         private class InvokeEntry
         {
@@ -29,6 +31,39 @@ namespace UnityEngine
         /// <summary>Plays one frame: pending Starts, FixedUpdate, Update, due Invokes and coroutine steps,
         /// the animators, then LateUpdate.</summary>
         public static void Frame(float deltaTime)
+        {
+            Dispatch(() => FrameBody(deltaTime));
+        }
+
+        /// <summary>Runs a frame or a message the host sends. As in the engine, an object that game code
+        /// destroys meanwhile stays usable until the frame or message is over, then is destroyed.</summary>
+        internal static void Dispatch(Action action)
+        {
+            _dispatchDepth++;
+            try
+            {
+                action();
+            }
+            finally
+            {
+                if (--_dispatchDepth == 0)
+                    while (PendingDestroys.Count > 0)
+                    {
+                        var pending = PendingDestroys[0];
+                        PendingDestroys.RemoveAt(0);
+                        Object.Destroy(pending);
+                    }
+            }
+        }
+
+        internal static bool DeferDestroy(Object obj)
+        {
+            if (_dispatchDepth == 0) return false;
+            if (!PendingDestroys.Contains(obj)) PendingDestroys.Add(obj);
+            return true;
+        }
+
+        private static void FrameBody(float deltaTime)
         {
             _frame++;
             Time.Advance(deltaTime);
@@ -53,6 +88,8 @@ namespace UnityEngine
         {
             foreach (var go in Objects.ToArray()) go.DestroyNow();
             Objects.Clear();
+            PendingDestroys.Clear();
+            _dispatchDepth = 0;
             ScriptableObject.DestroyAll();
             Coroutines.Clear();
             Invokes.Clear();

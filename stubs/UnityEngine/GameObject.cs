@@ -191,11 +191,14 @@ namespace UnityEngine
 
         public void SendMessage(string methodName, object value)
         {
-            foreach (var c in Components.ToArray())
+            EngineLoop.Dispatch(() =>
             {
-                var b = c as MonoBehaviour;
-                if (b != null && !b.Destroyed) b.SendEngineMessage(methodName, value);
-            }
+                foreach (var c in Components.ToArray())
+                {
+                    var b = c as MonoBehaviour;
+                    if (b != null && !b.Destroyed) b.SendEngineMessage(methodName, value);
+                }
+            });
         }
 
         /// <summary>Clones this object and its children (inactive first); components get their fields

@@ -59,7 +59,7 @@ namespace UnityEngine
 
         public static void Destroy(Object obj)
         {
-            if (IsNull(obj)) return;
+            if (IsNull(obj) || EngineLoop.DeferDestroy(obj)) return;
             var go = obj as GameObject;
             if (go != null)
                 go.DestroyNow();

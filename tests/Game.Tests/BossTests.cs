@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using assets.scripts;
 using UnityEngine;
@@ -112,6 +113,204 @@ public class BossTests
         Assert.True(Reported("boss_screen_Locked_Portals_False"));
         Assert.Equal("Beat THE PORTALS!", s.Name.text);
         Assert.False(s.Reward.activeSelf);
+    }
+
+    /// <summary>The game scene of a boss level: the rally scene with the boss level, its bosses and
+    /// what reacts to them (bottom smashes, wall exploders, camera shake and zoom, texts).</summary>
+    private class BossLevelScene
+    {
+        public GameScene G;
+        public GameObject Remover, BossAlert, Kept, Removed, NormalOnly;
+        public Animator Camera;
+        public readonly Dictionary<Boss, GameObject> Bosses = new Dictionary<Boss, GameObject>();
+
+        /// <summary>Serve, whack until the wall may explode, smash it and let the ball enter it.</summary>
+        public void SmashWall(GameObject wall)
+        {
+            Host.Tap(new Vector2(540, 400));
+            Host.Tap(new Vector2(540, 400));
+            G.PutBallOnBat();
+            EngineLoop.Run(2);
+            G.PutBallOnBat();
+            Host.Enter(wall.GetComponent<WallExploder>(), G.Ball.gameObject);
+        }
+
+        /// <summary>The boss appears, its intro animation ends, the camera zooms in and serves a new ball.</summary>
+        public void MeetBoss(Boss boss)
+        {
+            EngineLoop.Run(0.6f);
+            Bosses[boss].SendMessage("FireBossIntroDone");
+            EngineLoop.Run(1);
+            G.Ball = G.Player.Ball;
+        }
+    }
+
+    private static void AddExploder(GameObject wall)
+    {
+        var boom = Host.New("Boom");
+        wall.With<WallExploder>(x =>
+        {
+            x.WallBoomPrefab = boom;
+            x.BoomSound = wall.With<AudioSource>();
+        });
+    }
+
+    private static BossLevelScene BuildBossLevel()
+    {
+        var b = new BossLevelScene();
+        var root = Host.New("BossLevelRoot");
+        var walls = Host.New("BossWalls", root);
+        foreach (var boss in AllBosses)
+        {
+            var wall = b.Bosses[boss] = Host.New(boss.ToString(), walls, "wall");
+            wall.transform.position = new Vector3(4, 0);
+            wall.With<Rigidbody2D>();
+            wall.With<BoxCollider2D>();
+            wall.With<Animator>();
+            wall.With<Wall>(w => (w.ForwardSpeed, w.MinX, w.TimeInMin) = (0.05f, 4, 0.1f));
+            AddExploder(wall);
+            wall.With<WallDestroyer>(d => d.Boss = boss);
+            wall.With<BossType>(t => t.Boss = boss);
+            wall.With<BossIntro>();
+            wall.SetActive(false);
+        }
+        b.Remover = Host.New("NormalWallRemover", root);
+        b.Remover.SetActive(false);
+        var level = Host.New("BossLevel", root).With<BossLevel>(l =>
+        {
+            (l.WallsUntilBoss, l.ShowBossDelay, l.ZoomInDelay) = (1, 0.5f, 0.2f);
+            (l.NormalWallRemover, l.BossWallParent) = (b.Remover, walls);
+        });
+        b.Kept = Host.New("ZigZagProp", root);
+        b.Kept.With<DisableIfDifferentBoss>(d => d.Boss = Boss.ZigZag);
+        b.Removed = Host.New("BlackoutProp", root);
+        b.Removed.With<DisableIfDifferentBoss>(d => d.Boss = Boss.Blackout);
+        b.NormalOnly = Host.New("NormalOnly", root);
+        b.NormalOnly.With<DestroyIfBossLevel>();
+        var texts = Host.New("Superlatives", root);
+        b.BossAlert = Host.New("BossAlert", texts);
+        texts.With<SuperlativeShower>(t => (t.Texts, t.BossText) = (new[] {Host.New("Wow", texts)}, b.BossAlert));
+        root.With<BossLevelEnd>(e => e.SceneLoader = root.With<SceneLoader>());
+        root.With<BossGameoverListener>();
+        root.With<BottomSmashChecker>(c => c.PlayerBottom = root.transform);
+        ScriptableObject.CreateInstance<IsWhackingInAir>().OnStateEnter(null, default(AnimatorStateInfo), 0);
+        root.SetActive(true);
+
+        b.G = GameScene.Build();
+        level.InputHandler = b.G.Input;
+        b.G.Wall.TimeInMin = 0.1f;
+        AddExploder(b.G.Wall.gameObject);
+        b.Remover.With<Destroyer>(d => (d.GameObjects, d.Components) = (new[] {b.G.Wall.gameObject}, new Component[0]));
+        var camera = b.G.Camera.gameObject;
+        b.Camera = camera.With<Animator>();
+        camera.With<CameraShake>();
+        camera.With<CameraZoomV2>(z => (z.BallObj, z.ZoomInTime, z.MaxSize) = (b.G.Ball.gameObject, 0.5f, 8));
+        return b;
+    }
+
+    [Fact]
+    public void J11_TheBossAppearsAfterTheExplosionAndItsDefeatLeadsBackToTheBossScreen()
+    {
+        var screen = BuildScreen();
+        Host.Frames(1);
+        screen.Enabler.EnableBossLevel();
+        SceneManager.LoadScene("game_synotra");
+        var b = BuildBossLevel();
+        Assert.True(Reported("ZigZag_game"));
+        Assert.True(b.Kept != null);
+        Assert.True(b.Removed == null);
+        Assert.True(b.NormalOnly == null);
+
+        var firstBall = b.G.Ball;
+        b.SmashWall(b.G.Wall.gameObject);
+        Assert.True(b.BossAlert.activeSelf);
+        Assert.True(b.Remover.activeSelf);
+        b.MeetBoss(Boss.ZigZag);
+        Assert.True(b.Bosses[Boss.ZigZag].activeSelf);
+        Assert.True(b.Camera.GetBool("shake"));
+        Assert.True(firstBall == null);
+        Assert.True(b.G.Ball.Hand.activeSelf);
+        Assert.True(b.G.Input.ReadPresses);
+
+        b.SmashWall(b.Bosses[Boss.ZigZag]);
+        Assert.True(DefeatedBosses.IsDefeated(Boss.ZigZag));
+        Assert.Equal(1, PlayerPrefs.GetInt("ExtraLifePowerUpKey"));
+        Assert.True(Reported("ZigZag_defeated"));
+        Assert.True(b.Bosses[Boss.ZigZag] == null);
+        EngineLoop.Run(7.5f);
+        Assert.Equal("boss_challenge", SceneManager.GetActiveScene().name);
+        BuildScreen();
+        Host.Frames(1);
+        Assert.True(Reported("boss_screen_Complete_ZigZag_False"));
+    }
+
+    [Fact]
+    public void ImpossibleModeWalksEveryBossThenSavesItsDefeatWithAllPowerUps()
+    {
+        BossLevel.EnableSingleBossLevel(Boss.Cannon);
+        BossLevel.EnableImpossibleModeBossLevel();
+        var b = BuildBossLevel();
+        var met = new List<string>();
+        Action<GameObject> record = boss => met.Add(boss.name);
+        BossLevel.OnActivateBoss += record;
+        try
+        {
+            var wall = b.G.Wall.gameObject;
+            foreach (var boss in AllBosses)
+            {
+                b.SmashWall(wall);
+                Assert.False(DefeatedBosses.IsImpossibleModeDefeated());
+                b.MeetBoss(boss);
+                wall = b.Bosses[boss];
+            }
+            b.SmashWall(wall);
+            Assert.Equal(AllBosses.Select(x => x.ToString()), met);
+            Assert.True(DefeatedBosses.IsImpossibleModeDefeated());
+            Assert.Equal(1, PlayerPrefs.GetInt("AllPowerUpsPowerUpKey"));
+            Assert.True(Reported("imp_mode_defeated"));
+        }
+        finally
+        {
+            BossLevel.OnActivateBoss -= record;
+        }
+    }
+
+    [Fact]
+    public void AMissInABossLevelEndsTheGameWithNoScore()
+    {
+        BossLevel.EnableSingleBossLevel(Boss.ZigZag);
+        var b = BuildBossLevel();
+        var scores = new List<int>();
+        Score.GameOverAction record = (score, won) => scores.Add(won ? -1 : score);
+        Score.OnGameOver += record;
+        try
+        {
+            Host.Tap(new Vector2(540, 400));
+            Host.Tap(new Vector2(540, 400));
+            b.G.PutBallOnBat();
+            b.G.PutBallOnBat();
+            Host.Enter(b.G.Ball, b.G.MissZone);
+            Host.Frames(40);
+            Assert.Equal(new[] {0}, scores);
+            Assert.Equal(0, PlayerPrefs.GetInt(Score.AllTimeHighScoreKey));
+            Assert.True(b.G.PlayerAnimator.GetBool("missed"));
+        }
+        finally
+        {
+            Score.OnGameOver -= record;
+        }
+    }
+
+    [Fact]
+    public void ABossLevelIsPlayedOnceThenGamesAreNormalAgain()
+    {
+        BossLevel.EnableSingleBossLevel(Boss.Curves);
+        Host.New("BossLevel").With<BossLevel>().gameObject.SetActive(true);
+        Assert.True(Reported("Curves_game"));
+        var next = Host.New("BossLevel").With<BossLevel>();
+        next.gameObject.SetActive(true);
+        Assert.True(Reported("normal_game"));
+        Assert.True(next == null);
     }
 
     [Theory]

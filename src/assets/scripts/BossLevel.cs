@@ -90,6 +90,7 @@ namespace assets.scripts {
                 return;
             }
 
+            DisableBossLevel();
             _isImpossibleMode = PlayerPrefs.GetInt(IsImpossibleModeKey) == 1;
             var nextBossString = PlayerPrefs.GetString(NextBossKey);
             // Throws if the stored name is missing or is not a Boss member. Impossible mode still
