@@ -189,13 +189,15 @@ public class BossTests
         b.NormalOnly.With<DestroyIfBossLevel>();
         var texts = Host.New("Superlatives", root);
         b.BossAlert = Host.New("BossAlert", texts);
+        b.BossAlert.SetActive(false);
         texts.With<SuperlativeShower>(t => (t.Texts, t.BossText) = (new[] {Host.New("Wow", texts)}, b.BossAlert));
         root.With<BossLevelEnd>(e => e.SceneLoader = root.With<SceneLoader>());
         root.With<BossGameoverListener>();
+        // The jumping player's bottom, above the ball on the bat: air hits are bottom smashes.
         root.With<BottomSmashChecker>(c => c.PlayerBottom = root.transform);
         ScriptableObject.CreateInstance<IsWhackingInAir>().OnStateEnter(null, default(AnimatorStateInfo), 0);
+        // Awake before the ball starts, so the boss level keeps a copy of it for the serve after the boss.
         root.SetActive(true);
-
         b.G = GameScene.Build();
         level.InputHandler = b.G.Input;
         b.G.Wall.TimeInMin = 0.1f;
