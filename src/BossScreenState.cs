@@ -55,7 +55,7 @@ public class BossScreenState : MonoBehaviour {
 			ChangeStateForceBoss(State.Complete, CompletedBossState.Instance.CompletedBoss, CompletedBossState.Instance.IsImpossibleComplete);
 			return;
 		}
-		ChangeState(State.Ready);
+		ChangeState(islocked ? State.Locked : State.Ready);
 	}
 
 	private void ShowImpossibleComplete() {

@@ -56,7 +56,7 @@ public class NotificationToggler : MonoBehaviour
     {
         ToggleNotificationAllowed(true);
         if (OnNotificationAllowedChange != null) OnNotificationAllowedChange.Invoke(true);
-        ScheduleNotification();
+        ToggleNotification();
     }
 
     private static void DisableNotification()
