@@ -94,7 +94,7 @@ public class BossBehaviourTests
         Assert.Equal(180, camera.transform.eulerAngles.z, 3);
         HitWall(s.Wall, s);
         Assert.Equal(0, camera.transform.eulerAngles.z, 3);
-        HitWall(s.Wall, s);
+        HitWall(s.Wall, s); // turned again: the explosion sets it upright
 
         SmashIntoWall(s);
         Assert.Equal(1, s.Wall.GetComponent<AudioSource>().PlayCount);
@@ -161,7 +161,7 @@ public class BossBehaviourTests
         level.InputHandler = s.Input;
         var boss = Host.New("Boss");
         var hungryAnimator = boss.With<Animator>();
-        var curves = boss.With<CurveGravity>(c =>
+        boss.With<CurveGravity>(c =>
         {
             c.Gravity = -2;
             c.BallSlowDownFactor = 0.5f;
