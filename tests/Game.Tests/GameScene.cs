@@ -56,6 +56,7 @@ public class GameScene
         var ballCollider = ball.With<CircleCollider2D>(c => c.radius = 0.25f);
         ball.With<SpriteRenderer>();
         ball.With<Animator>();
+        ball.With<assets.scripts.BallTopSpeed>();
         var hand = Host.New("Hand", ball);
         hand.With<SpriteRenderer>();
         s.HandAnimator = hand.With<Animator>();
