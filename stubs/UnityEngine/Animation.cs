@@ -9,11 +9,6 @@ namespace UnityEngine
     {
         public int shortNameHash { get; internal set; }
         public float normalizedTime { get; internal set; }
-
-        public bool IsName(string name)
-        {
-            return Animator.StringToHash(name) == shortNameHash;
-        }
     }
 
     public class Animator : Behaviour

@@ -11,7 +11,6 @@ namespace UnityEngine
     public static class Time
     {
         public static float deltaTime { get; private set; }
-        public static float unscaledDeltaTime { get; private set; }
         public static float time { get; private set; }
         public static float unscaledTime { get; private set; }
         public static float timeSinceLevelLoad { get; private set; }
@@ -20,7 +19,6 @@ namespace UnityEngine
 
         internal static void Advance(float dt)
         {
-            unscaledDeltaTime = dt;
             unscaledTime += dt;
             deltaTime = dt * timeScale;
             time += deltaTime;
@@ -34,7 +32,7 @@ namespace UnityEngine
 
         internal static void ResetForHost()
         {
-            deltaTime = unscaledDeltaTime = time = unscaledTime = timeSinceLevelLoad = 0;
+            deltaTime = time = unscaledTime = timeSinceLevelLoad = 0;
             timeScale = 1;
             fixedDeltaTime = 0.02f;
         }
@@ -126,17 +124,6 @@ namespace UnityEngine
             _strings[key] = value;
         }
 
-        public static bool HasKey(string key)
-        {
-            return _ints.ContainsKey(key) || _strings.ContainsKey(key);
-        }
-
-        public static void DeleteKey(string key)
-        {
-            _ints.Remove(key);
-            _strings.Remove(key);
-        }
-
         public static void DeleteAll()
         {
             _ints.Clear();
@@ -184,7 +171,6 @@ namespace UnityEngine
 
     public struct Touch
     {
-        public int fingerId { get; set; }
         public Vector2 position { get; set; }
         public Vector2 deltaPosition { get; set; }
         public TouchPhase phase { get; set; }
@@ -261,7 +247,6 @@ namespace UnityEngine
     public class AudioSource : Behaviour
     {
         public float volume = 1;
-        public bool mute;
         public int PlayCount; // host side: how many times Play was asked
 
         public bool isPlaying { get; private set; }

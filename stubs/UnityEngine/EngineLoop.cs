@@ -14,7 +14,6 @@ namespace UnityEngine
         internal static readonly List<GameObject> Objects = new List<GameObject>();
         private static readonly List<Coroutine> Coroutines = new List<Coroutine>();
         private static readonly List<InvokeEntry> Invokes = new List<InvokeEntry>();
-        private static readonly List<KeyValuePair<float, Action>> Timers = new List<KeyValuePair<float, Action>>();
         private static readonly Dictionary<string, MethodInfo> MessageCache = new Dictionary<string, MethodInfo>();
         private static int _frame;
         private static int _dispatchDepth;
@@ -70,7 +69,7 @@ namespace UnityEngine
             RunPendingStarts();
             if (Time.timeScale > 0) Broadcast("FixedUpdate");
             Broadcast("Update");
-            RunTimersAndInvokes();
+            RunInvokes();
             StepCoroutines();
             foreach (var animator in AllComponents().OfType<Animator>().ToArray())
                 if (animator.isActiveAndEnabled) animator.Advance(Time.deltaTime);
@@ -93,7 +92,6 @@ namespace UnityEngine
             ScriptableObject.DestroyAll();
             Coroutines.Clear();
             Invokes.Clear();
-            Timers.Clear();
             _frame = 0;
             Time.ResetForHost();
             Input.ResetForHost();
@@ -173,11 +171,6 @@ namespace UnityEngine
             if (routine != null && target is MonoBehaviour) StartCoroutine((MonoBehaviour) target, routine);
         }
 
-        internal static void AddTimer(float due, Action action)
-        {
-            Timers.Add(new KeyValuePair<float, Action>(due, action));
-        }
-
         internal static void AddInvoke(MonoBehaviour owner, string method, float time, float repeat)
         {
             Invokes.Add(new InvokeEntry {Owner = owner, Method = method, Due = Time.time + time, Repeat = repeat});
@@ -185,21 +178,11 @@ namespace UnityEngine
 
         internal static void CancelInvoke(MonoBehaviour owner, string method)
         {
-            Invokes.RemoveAll(i => i.Owner == owner && (method == null || i.Method == method));
+            Invokes.RemoveAll(i => i.Owner == owner && i.Method == method);
         }
 
-        internal static bool IsInvoking(MonoBehaviour owner, string method)
+        private static void RunInvokes()
         {
-            return Invokes.Any(i => i.Owner == owner && i.Method == method);
-        }
-
-        private static void RunTimersAndInvokes()
-        {
-            foreach (var timer in Timers.Where(t => t.Key <= Time.time).ToArray())
-            {
-                Timers.Remove(timer);
-                timer.Value();
-            }
             foreach (var entry in Invokes.Where(i => i.Due <= Time.time).OrderBy(i => i.Due).ToArray())
             {
                 if (!Invokes.Contains(entry)) continue;
@@ -229,11 +212,6 @@ namespace UnityEngine
             Coroutines.Add(co);
             Step(co);
             return co;
-        }
-
-        internal static void StopCoroutine(MonoBehaviour owner, IEnumerator routine)
-        {
-            foreach (var co in Coroutines.Where(c => c.Owner == owner && c.Stack.Contains(routine))) co.Stopped = true;
         }
 
         internal static void StopCoroutines(Object owner)

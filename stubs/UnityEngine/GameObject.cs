@@ -147,11 +147,6 @@ namespace UnityEngine
             return Components.Where(c => !c.Destroyed).OfType<T>().FirstOrDefault();
         }
 
-        public Component GetComponent(Type type)
-        {
-            return Components.FirstOrDefault(c => !c.Destroyed && type.IsInstanceOfType(c));
-        }
-
         public T[] GetComponents<T>()
         {
             return Components.Where(c => !c.Destroyed).OfType<T>().ToArray();
@@ -357,26 +352,6 @@ namespace UnityEngine
             return EngineLoop.StartCoroutine(this, routine);
         }
 
-        public Coroutine StartCoroutine(string methodName)
-        {
-            return StartCoroutine((IEnumerator) EngineLoop.FindMessage(GetType(), methodName).Invoke(this, null));
-        }
-
-        public void StopCoroutine(Coroutine routine)
-        {
-            if (routine != null) routine.Stopped = true;
-        }
-
-        public void StopCoroutine(IEnumerator routine)
-        {
-            EngineLoop.StopCoroutine(this, routine);
-        }
-
-        public void StopAllCoroutines()
-        {
-            EngineLoop.StopCoroutines(this);
-        }
-
         public void Invoke(string methodName, float time)
         {
             EngineLoop.AddInvoke(this, methodName, time, -1);
@@ -387,24 +362,9 @@ namespace UnityEngine
             EngineLoop.AddInvoke(this, methodName, time, repeatRate);
         }
 
-        public void CancelInvoke()
-        {
-            EngineLoop.CancelInvoke(this, null);
-        }
-
         public void CancelInvoke(string methodName)
         {
             EngineLoop.CancelInvoke(this, methodName);
-        }
-
-        public bool IsInvoking(string methodName)
-        {
-            return EngineLoop.IsInvoking(this, methodName);
-        }
-
-        public static void print(object message)
-        {
-            Debug.Log(message);
         }
     }
 
@@ -439,9 +399,5 @@ namespace UnityEngine
         {
             Seconds = time;
         }
-    }
-
-    public sealed class WaitForEndOfFrame : YieldInstruction
-    {
     }
 }

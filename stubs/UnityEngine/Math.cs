@@ -17,7 +17,6 @@ namespace UnityEngine
         public static Vector2 zero { get { return new Vector2(0, 0); } }
         public static Vector2 one { get { return new Vector2(1, 1); } }
         public static Vector2 up { get { return new Vector2(0, 1); } }
-        public static Vector2 down { get { return new Vector2(0, -1); } }
         public static Vector2 left { get { return new Vector2(-1, 0); } }
         public static Vector2 right { get { return new Vector2(1, 0); } }
 
@@ -31,35 +30,6 @@ namespace UnityEngine
                 var m = magnitude;
                 return m > 1e-5f ? this / m : zero;
             }
-        }
-
-        public static float Distance(Vector2 a, Vector2 b)
-        {
-            return (a - b).magnitude;
-        }
-
-        public static float Dot(Vector2 a, Vector2 b)
-        {
-            return a.x * b.x + a.y * b.y;
-        }
-
-        public static float Angle(Vector2 from, Vector2 to)
-        {
-            var d = (float) Math.Sqrt(from.sqrMagnitude * to.sqrMagnitude);
-            return d < 1e-15f ? 0 : (float) Math.Acos(Mathf.Clamp(Dot(from, to) / d, -1, 1)) * Mathf.Rad2Deg;
-        }
-
-        public static Vector2 Lerp(Vector2 a, Vector2 b, float t)
-        {
-            t = Mathf.Clamp01(t);
-            return a + (b - a) * t;
-        }
-
-        public static Vector2 MoveTowards(Vector2 current, Vector2 target, float maxDistanceDelta)
-        {
-            var d = target - current;
-            var m = d.magnitude;
-            return m <= maxDistanceDelta || m == 0 ? target : current + d / m * maxDistanceDelta;
         }
 
         public static Vector2 SmoothDamp(Vector2 current, Vector2 target, ref Vector2 currentVelocity, float smoothTime)
@@ -110,11 +80,8 @@ namespace UnityEngine
         public static Vector3 zero { get { return new Vector3(0, 0, 0); } }
         public static Vector3 one { get { return new Vector3(1, 1, 1); } }
         public static Vector3 up { get { return new Vector3(0, 1, 0); } }
-        public static Vector3 down { get { return new Vector3(0, -1, 0); } }
-        public static Vector3 left { get { return new Vector3(-1, 0, 0); } }
         public static Vector3 right { get { return new Vector3(1, 0, 0); } }
         public static Vector3 forward { get { return new Vector3(0, 0, 1); } }
-        public static Vector3 back { get { return new Vector3(0, 0, -1); } }
 
         public float magnitude { get { return (float) Math.Sqrt(x * x + y * y + z * z); } }
         public float sqrMagnitude { get { return x * x + y * y + z * z; } }
@@ -133,11 +100,6 @@ namespace UnityEngine
             return (a - b).magnitude;
         }
 
-        public static float Dot(Vector3 a, Vector3 b)
-        {
-            return a.x * b.x + a.y * b.y + a.z * b.z;
-        }
-
         public static Vector3 Cross(Vector3 a, Vector3 b)
         {
             return new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x);
@@ -148,29 +110,11 @@ namespace UnityEngine
             return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z);
         }
 
-        public static Vector3 Lerp(Vector3 a, Vector3 b, float t)
-        {
-            t = Mathf.Clamp01(t);
-            return a + (b - a) * t;
-        }
-
         public static Vector3 MoveTowards(Vector3 current, Vector3 target, float maxDistanceDelta)
         {
             var d = target - current;
             var m = d.magnitude;
             return m <= maxDistanceDelta || m == 0 ? target : current + d / m * maxDistanceDelta;
-        }
-
-        public static Vector3 SmoothDamp(Vector3 current, Vector3 target, ref Vector3 currentVelocity, float smoothTime)
-        {
-            var vx = currentVelocity.x;
-            var vy = currentVelocity.y;
-            var vz = currentVelocity.z;
-            var result = new Vector3(Mathf.SmoothDamp(current.x, target.x, ref vx, smoothTime),
-                Mathf.SmoothDamp(current.y, target.y, ref vy, smoothTime),
-                Mathf.SmoothDamp(current.z, target.z, ref vz, smoothTime));
-            currentVelocity = new Vector3(vx, vy, vz);
-            return result;
         }
 
         public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
@@ -281,10 +225,6 @@ namespace UnityEngine
         }
 
         public static Color white { get { return new Color(1, 1, 1); } }
-        public static Color black { get { return new Color(0, 0, 0); } }
-        public static Color grey { get { return new Color(0.5f, 0.5f, 0.5f); } }
-        public static Color gray { get { return grey; } }
-        public static Color clear { get { return new Color(0, 0, 0, 0); } }
 
         public static bool operator ==(Color x, Color y)
         {
@@ -370,12 +310,6 @@ namespace UnityEngine
         public static int Max(int a, int b) { return a > b ? a : b; }
         public static float Sin(float f) { return (float) Math.Sin(f); }
         public static float Cos(float f) { return (float) Math.Cos(f); }
-        public static float Atan2(float y, float x) { return (float) Math.Atan2(y, x); }
-        public static float Sqrt(float f) { return (float) Math.Sqrt(f); }
-        public static float Pow(float f, float p) { return (float) Math.Pow(f, p); }
-        public static float Round(float f) { return (float) Math.Round(f); }
-        public static int RoundToInt(float f) { return (int) Math.Round(f); }
-        public static int FloorToInt(float f) { return (int) Math.Floor(f); }
         public static int CeilToInt(float f) { return (int) Math.Ceiling(f); }
         public static float Floor(float f) { return (float) Math.Floor(f); }
 
@@ -399,13 +333,6 @@ namespace UnityEngine
             return a + (b - a) * Clamp01(t);
         }
 
-        public static float LerpAngle(float a, float b, float t)
-        {
-            var delta = Repeat(b - a, 360);
-            if (delta > 180) delta -= 360;
-            return a + delta * Clamp01(t);
-        }
-
         public static float InverseLerp(float a, float b, float value)
         {
             return a != b ? Clamp01((value - a) / (b - a)) : 0;
@@ -414,11 +341,6 @@ namespace UnityEngine
         public static float Repeat(float t, float length)
         {
             return Clamp(t - Floor(t / length) * length, 0, length);
-        }
-
-        public static float MoveTowards(float current, float target, float maxDelta)
-        {
-            return Abs(target - current) <= maxDelta ? target : current + Sign(target - current) * maxDelta;
         }
 
         public static bool Approximately(float a, float b)
@@ -480,11 +402,6 @@ namespace UnityEngine
         public static float Range(float min, float max)
         {
             return min + (float) _random.NextDouble() * (max - min);
-        }
-
-        public static float value
-        {
-            get { return (float) _random.NextDouble(); }
         }
     }
 }

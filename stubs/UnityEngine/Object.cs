@@ -69,11 +69,6 @@ namespace UnityEngine
                 obj.Destroyed = true;
         }
 
-        public static void Destroy(Object obj, float t)
-        {
-            EngineLoop.AddTimer(Time.time + t, () => Destroy(obj));
-        }
-
         public static void DontDestroyOnLoad(Object target)
         {
             var go = target as GameObject ?? (target is Component ? ((Component) target).gameObject : null);

@@ -24,7 +24,6 @@ namespace UnityEngine
     public class Rigidbody2D : Component
     {
         public Vector2 velocity;
-        public float angularVelocity;
         public float gravityScale = 1;
         public float mass = 1;
         public bool isKinematic;
@@ -72,7 +71,6 @@ namespace UnityEngine
     public class Collider2D : Behaviour
     {
         public bool isTrigger;
-        public Vector2 offset;
 
         protected virtual Vector2 Size
         {
@@ -85,7 +83,7 @@ namespace UnityEngine
             {
                 var s = transform.lossyScale;
                 var size = new Vector3(Size.x * Mathf.Abs(s.x), Size.y * Mathf.Abs(s.y), 0);
-                return new Bounds(transform.TransformPoint(offset), size);
+                return new Bounds(transform.position, size);
             }
         }
 
@@ -117,9 +115,10 @@ namespace UnityEngine
         }
     }
 
+
+
     public class AreaEffector2D : Behaviour
     {
-        public float forceMagnitude;
     }
 
     public class Collision2D

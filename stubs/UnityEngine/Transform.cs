@@ -151,21 +151,6 @@ namespace UnityEngine
             rotation = r;
         }
 
-        public void Rotate(Vector3 eulers)
-        {
-            _localRotation = _localRotation * Quaternion.Euler(eulers);
-        }
-
-        public void Rotate(float xAngle, float yAngle, float zAngle)
-        {
-            Rotate(new Vector3(xAngle, yAngle, zAngle));
-        }
-
-        public void Translate(Vector3 translation)
-        {
-            position += rotation * translation;
-        }
-
         public void LookAt(Transform target)
         {
             LookAt(target.position);
@@ -183,8 +168,6 @@ namespace UnityEngine
     {
         public Vector2 sizeDelta = new Vector2(100, 100);
         public Vector2 pivot = new Vector2(0.5f, 0.5f);
-        public Vector2 anchorMin = new Vector2(0.5f, 0.5f);
-        public Vector2 anchorMax = new Vector2(0.5f, 0.5f);
 
         public Vector2 anchoredPosition
         {

@@ -19,7 +19,6 @@ namespace UnityEngine.UI
     public class Image : Graphic
     {
         public Sprite sprite;
-        public float fillAmount = 1;
     }
 
     public class Button : Behaviour
@@ -124,25 +123,19 @@ namespace UnityEngine.SceneManagement
 
 namespace UnityEngine.Analytics
 {
-    public enum AnalyticsResult
-    {
-        Ok
-    }
-
     public static class Analytics
     {
         public static readonly List<KeyValuePair<string, IDictionary<string, object>>> Events =
             new List<KeyValuePair<string, IDictionary<string, object>>>(); // host side
 
-        public static AnalyticsResult CustomEvent(string customEventName)
+        public static void CustomEvent(string customEventName)
         {
-            return CustomEvent(customEventName, new Dictionary<string, object>());
+            CustomEvent(customEventName, new Dictionary<string, object>());
         }
 
-        public static AnalyticsResult CustomEvent(string customEventName, IDictionary<string, object> eventData)
+        public static void CustomEvent(string customEventName, IDictionary<string, object> eventData)
         {
             Events.Add(new KeyValuePair<string, IDictionary<string, object>>(customEventName, eventData));
-            return AnalyticsResult.Ok;
         }
 
         internal static void ResetForHost()
