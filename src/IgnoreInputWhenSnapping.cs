@@ -6,13 +6,13 @@ public class IgnoreInputWhenSnapping : MonoBehaviour
 
     private void OnEnable()
     {
-        PanningOnlyCamera.OnEaseStart += IgnoreInput;
+        TouchRotator.OnEaseStart += IgnoreInput;
         CircleSnapper.OnSnapEnd += AllowInput;
     }
 
     private void OnDisable()
     {
-        PanningOnlyCamera.OnEaseStart -= IgnoreInput;
+        TouchRotator.OnEaseStart -= IgnoreInput;
         CircleSnapper.OnSnapEnd -= AllowInput;
     }
 
@@ -22,7 +22,7 @@ public class IgnoreInputWhenSnapping : MonoBehaviour
     }
 
     /// <summary>
-    /// Input stays off from the start of camera easing until a snap ends; without a snap end it
+    /// Input stays off from the start of the carousel easing until a snap ends; without a snap end it
     /// stays off.
     /// </summary>
     private void IgnoreInput(GameObject o)

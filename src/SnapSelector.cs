@@ -14,12 +14,12 @@ public class SnapSelector : MonoBehaviour {
 
     void OnEnable() {
         CircleSnapper.OnSnapEnd += SelectPlayer;
-        PanningOnlyCamera.OnPanMove += CancelSelect;
+        TouchRotator.OnPanMove += CancelSelect;
     }
 
     void OnDisable() {
         CircleSnapper.OnSnapEnd -= SelectPlayer;
-        PanningOnlyCamera.OnPanMove -= CancelSelect;
+        TouchRotator.OnPanMove -= CancelSelect;
     }
 
     void Start() {

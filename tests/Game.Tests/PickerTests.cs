@@ -156,6 +156,42 @@ public class PickerTests
         Assert.Equal("jack's hand", s.Ball.Hand.GetComponent<SpriteRenderer>().sprite.name);
     }
 
+    [Fact]
+    public void WhileTheCarouselEasesInputWaitsAndADragBeforeThePickCancelsIt()
+    {
+        var snapped = new List<PlayerAvatar>();
+        Action<PlayerAvatar> record = snapped.Add;
+        SnapSelector.OnDelayedSnap += record;
+        try
+        {
+            var input = _splash.With<IgnoreInputWhenSnapping>().GetComponent<StoreInputHandler>();
+            _splash.SetActive(true);
+            Host.Frames(1);
+            var at = new Vector2(540, 960);
+            Input.SetTouch(at, TouchPhase.Began);
+            Host.Frames(1);
+            Input.SetTouch(at, TouchPhase.Moved, new Vector2(-300, 0));
+            Host.Frames(1);
+            Input.SetTouch(at, TouchPhase.Ended);
+            Host.Frames(1);
+            Input.SetTouches();
+            Host.Frames(1);
+            Assert.False(input.ReadInput);
+            for (var i = 0; i < 120 && !input.ReadInput; i++) Host.Frames(1);
+            Assert.True(input.ReadInput);
+
+            Input.SetTouch(at, TouchPhase.Began);
+            Host.Frames(1);
+            Input.SetTouch(at, TouchPhase.Moved, new Vector2(40, 0));
+            EngineLoop.Run(1);
+            Assert.Empty(snapped);
+        }
+        finally
+        {
+            SnapSelector.OnDelayedSnap -= record;
+        }
+    }
+
     [Theory]
     [InlineData(353, PlayerAvatar.Forehand)]
     [InlineData(7, PlayerAvatar.Forehand)]
