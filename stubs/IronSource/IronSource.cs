@@ -12,11 +12,11 @@ public enum IronSourceBannerPosition
 
 public class IronSource
 {
-    private static readonly IronSource TheAgent = new IronSource();
+    private static IronSource _agent = new IronSource();
 
     public static IronSource Agent
     {
-        get { return TheAgent; }
+        get { return _agent; }
     }
 
     public event Action onInterstitialAdClosed;
@@ -119,18 +119,6 @@ public class IronSource
     // host side
     public static void ResetForHost()
     {
-        var agent = TheAgent;
-        agent.onInterstitialAdClosed = null;
-        agent.onRewardedVideoAdRewarded = null;
-        agent.onRewardedVideoAdClosed = null;
-        agent.BannerLoaded = false;
-        agent.BannerShown = false;
-        agent.BannerPosition = IronSourceBannerPosition.TOP;
-        agent.InterstitialLoaded = false;
-        agent.InterstitialShown = false;
-        agent.InterstitialsShown = 0;
-        agent.RewardedVideoAvailable = true;
-        agent.RewardedVideosShown = 0;
-        agent.IsPaused = false;
+        _agent = new IronSource();
     }
 }

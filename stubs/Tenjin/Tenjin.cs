@@ -12,7 +12,7 @@ public static class Tenjin
         BaseTenjin instance;
         if (!Instances.TryGetValue(apiKey, out instance))
         {
-            instance = new BaseTenjin(apiKey);
+            instance = new BaseTenjin();
             Instances[apiKey] = instance;
         }
         return instance;
@@ -29,11 +29,6 @@ public class BaseTenjin
 {
     private readonly List<bool?> _connects = new List<bool?>();
 
-    internal BaseTenjin(string apiKey)
-    {
-        ApiKey = apiKey;
-    }
-
     public void OptIn()
     {
         OptedIn = true;
@@ -48,9 +43,6 @@ public class BaseTenjin
     {
         _connects.Add(OptedIn);
     }
-
-    // host side
-    public string ApiKey { get; private set; }
 
     // host side: true after OptIn, false after OptOut, null before either
     public bool? OptedIn { get; private set; }
