@@ -40,6 +40,7 @@ public class Score : MonoBehaviour
     private bool _isPlayerOneTurn = true;
     private bool _isRoundOver;
     private bool _isBossLevel;
+    private readonly bool[] _newHighScoreAnnounced = new bool[3];
 
     [UsedImplicitly]
     private void OnEnable()
@@ -170,6 +171,26 @@ public class Score : MonoBehaviour
 
         // Listeners get the round's running total, not the points of this hit.
         if (OnScoreUpdate != null) OnScoreUpdate(_score);
+        AnnounceNewHighScores();
+    }
+
+    /// <summary>
+    /// A new high score is announced as soon as the running score passes a scope's old record, once
+    /// per scope, so listeners hear it before the miss. Records are single-player records.
+    /// </summary>
+    private void AnnounceNewHighScores()
+    {
+        if (!Player.IsSinglePlayer || _isBossLevel) return;
+        AnnounceNewHighScore(PlayerPrefs.GetInt(AllTimeHighScoreKey), TimeScope.AllTime);
+        AnnounceNewHighScore(GetOldDailyRecord(), TimeScope.Today);
+        AnnounceNewHighScore(GetOldWeeklyRecord(), TimeScope.Week);
+    }
+
+    private void AnnounceNewHighScore(int oldRecord, TimeScope timeScope)
+    {
+        if (_score <= oldRecord || _newHighScoreAnnounced[(int) timeScope]) return;
+        _newHighScoreAnnounced[(int) timeScope] = true;
+        if (OnNewHighScore != null) OnNewHighScore(oldRecord, _score, timeScope);
     }
 
     private static bool IsScoreX2()
@@ -228,7 +249,6 @@ public class Score : MonoBehaviour
     {
         if (_score <= oldRecord) return;
         WriteNewRecordIfNeeded(oldRecord, _score, GetScoreKeyForTimeScope(timeScope), timeScope);
-        if (OnNewHighScore != null) OnNewHighScore(oldRecord, _score, timeScope);
     }
 
     private void KeepLongestCombo()

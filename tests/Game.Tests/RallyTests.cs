@@ -73,4 +73,26 @@ public class RallyTests
         Host.Frames(61);
         Assert.True(s.GameOverUi.activeSelf);
     }
+
+    [Fact]
+    public void J2_ARoundPastTheRecordPlaysNoBooAndOneBelowItBoos()
+    {
+        int[] scores = {3, 1}, boos = {0, 1};
+        for (var round = 0; round < 2; round++)
+        {
+            UnityEngine.SceneManagement.SceneManager.LoadScene("game_synotra");
+            BooHandler boo = null;
+            var s = GameScene.Build(g => boo = g.MissZone.With<BooHandler>(b => b.Boo = g.MissZone.With<AudioSource>()));
+            Host.Tap(new Vector2(540, 400));
+            Host.Tap(new Vector2(540, 400));
+            for (var i = 0; i < scores[round]; i++) s.PutBallOnBat();
+            Host.Enter(boo, s.Ball.gameObject);
+            Host.Enter(s.Ball, s.MissZone);
+            Host.Frames(40);
+            Assert.Equal(boos[round], boo.Boo.PlayCount);
+            Assert.Equal(3, PlayerPrefs.GetInt(Score.AllTimeHighScoreKey));
+            Assert.Equal(3, PlayerPrefs.GetInt(Score.WeeklyHighScoreKey));
+            Assert.Equal(3, Score.GetOldDailyRecord());
+        }
+    }
 }
