@@ -7,6 +7,9 @@ public class BossLevelEnd : MonoBehaviour {
     public SceneLoader SceneLoader;
     private const float EndDelay = 6f;
     private bool _endAfterExplode;
+    private bool _isDefeatSaved;
+    private Boss _boss;
+    private bool _isImpossibleMode;
 
     private void OnEnable() {
         BossLevel.OnBossLevelCompleteAfterExplode += PrepareToEndLevel;
@@ -19,31 +22,35 @@ public class BossLevelEnd : MonoBehaviour {
     }
 
     private void PrepareToEndLevel(Boss boss, bool isImpossibleMode) {
-        // Only the first completion is recorded, so a boss defeat is saved and reported once.
+        // Only the first completion is kept. The defeat is saved once the boss is destroyed, as
+        // Cerberus takes more hits after the smash that completes the level.
         if (_endAfterExplode) {
             return;
         }
 
         _endAfterExplode = true;
+        _boss = boss;
+        _isImpossibleMode = isImpossibleMode;
+    }
 
-        if (isImpossibleMode) {
+    private void EndLevel(Boss obj) {
+        // A boss destruction before completion is ignored, so destroying a single boss in
+        // impossible mode does not end the run. The defeat is saved and reported once.
+        if (!_endAfterExplode || _isDefeatSaved) {
+            return;
+        }
+
+        _isDefeatSaved = true;
+        StartCoroutine(LoadBossScreen());
+
+        if (_isImpossibleMode) {
             DefeatedBosses.SaveImpossibleModeDefeated();
             EventReporter.ReportEvent("imp_mode_defeated");
             return;
         }
 
-        DefeatedBosses.SaveBossDefeated(boss);
-        EventReporter.ReportEvent(boss + "_defeated");
-    }
-
-    private void EndLevel(Boss obj) {
-        // A boss destruction before completion is ignored, so destroying a single boss in
-        // impossible mode does not end the run.
-        if (!_endAfterExplode) {
-            return;
-        }
-
-        StartCoroutine(LoadBossScreen());
+        DefeatedBosses.SaveBossDefeated(_boss);
+        EventReporter.ReportEvent(_boss + "_defeated");
     }
 
     private IEnumerator LoadBossScreen() {

@@ -155,7 +155,7 @@ public class BossTests
         });
     }
 
-    private static BossLevelScene BuildBossLevel()
+    private static BossLevelScene BuildBossLevel(int wallsUntilBoss = 1)
     {
         var b = new BossLevelScene();
         var root = Host.New("BossLevelRoot");
@@ -178,7 +178,7 @@ public class BossTests
         b.Remover.SetActive(false);
         var level = Host.New("BossLevel", root).With<BossLevel>(l =>
         {
-            (l.WallsUntilBoss, l.ShowBossDelay, l.ZoomInDelay) = (1, 0.5f, 0.2f);
+            (l.WallsUntilBoss, l.ShowBossDelay, l.ZoomInDelay) = (wallsUntilBoss, 0.5f, 0.2f);
             (l.NormalWallRemover, l.BossWallParent) = (b.Remover, walls);
         });
         b.Kept = Host.New("ZigZagProp", root);
@@ -244,6 +244,54 @@ public class BossTests
         BuildScreen();
         Host.Frames(1);
         Assert.True(Reported("boss_screen_Complete_ZigZag_False"));
+    }
+
+    [Fact]
+    public void WithTwoWallsUntilTheBossOnlyTheSecondExplosionBringsIt()
+    {
+        BossLevel.EnableSingleBossLevel(Boss.Portals);
+        var b = BuildBossLevel(2);
+        b.G.Wall.gameObject.With<WallResetPositionOnExplode>();
+        b.SmashWall(b.G.Wall.gameObject);
+        Assert.False(b.BossAlert.activeSelf || b.Remover.activeSelf);
+        b.SmashWall(b.G.Wall.gameObject);
+        Assert.True(b.BossAlert.activeSelf && b.Remover.activeSelf);
+        b.MeetBoss(Boss.Portals);
+        Assert.True(b.Bosses[Boss.Portals].activeSelf);
+        Assert.True(b.Camera.GetBool("shake"));
+        b.SmashWall(b.Bosses[Boss.Portals]);
+        Assert.True(DefeatedBosses.IsDefeated(Boss.Portals));
+    }
+
+    [Theory]
+    [InlineData(false)]
+    [InlineData(true)]
+    public void CerberusIsSavedAsBeatenOnlyOnceItsWallIsDestroyed(bool win)
+    {
+        BossLevel.EnableSingleBossLevel(Boss.Cerberus);
+        var b = BuildBossLevel();
+        var wall = b.Bosses[Boss.Cerberus];
+        var praise = Host.New("Praise", wall);
+        wall.With<Cerberus>(c => (c.SuperlativeShower, c.HitSound) =
+            (praise.With<SuperlativeShower>(p => (p.Texts, p.BossText) = (new[] {Host.New("Text", praise)}, praise)),
+                wall.With<AudioSource>()));
+        b.SmashWall(b.G.Wall.gameObject);
+        b.MeetBoss(Boss.Cerberus);
+        b.SmashWall(wall);
+        Assert.Equal(1, wall.GetComponent<Cerberus>().HitSound.PlayCount);
+        if (!win)
+        {
+            Host.Enter(b.G.Ball, b.G.MissZone);
+            Host.Frames(40);
+            Assert.True(b.G.PlayerAnimator.GetBool("missed"));
+        }
+        else
+            for (var i = 0; i < 3; i++) b.SmashWall(wall);
+        Assert.Equal(win, DefeatedBosses.IsDefeated(Boss.Cerberus));
+        Assert.Equal(win ? 1 : 0, PlayerPrefs.GetInt("SuperBallPowerUpKey"));
+        Assert.Equal(win ? 1 : 0, UnityEngine.Analytics.Analytics.Events.Count(e => e.Key == "Cerberus_defeated"));
+        EngineLoop.Run(7.5f);
+        Assert.Equal(win, SceneManager.GetActiveScene().name == "boss_challenge");
     }
 
     [Fact]

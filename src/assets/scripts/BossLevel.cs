@@ -225,18 +225,13 @@ namespace assets.scripts {
         }
 
         private void ActivateBossOnTime() {
-            // Only the first explosion per boss cycle is acted on. SetupNewServe releases the
-            // lock.
-            if (_activateLocked) {
+            // Only the explosion that brings the boss is acted on, once per boss cycle.
+            // SetupNewServe releases the lock.
+            if (_activateLocked || !_shouldActivateBoss) {
                 return;
             }
 
             _activateLocked = true;
-
-            if (!_shouldActivateBoss) {
-                return;
-            }
-
             ReplaceNormalWallWithBoss();
         }
 
