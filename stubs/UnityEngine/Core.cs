@@ -16,6 +16,7 @@ namespace UnityEngine
         public static float timeSinceLevelLoad { get; private set; }
         public static float timeScale = 1;
         public static float fixedDeltaTime = 0.02f;
+        private static float _fixedPending; // scaled time not yet played by fixed steps
 
         internal static void Advance(float dt)
         {
@@ -23,6 +24,21 @@ namespace UnityEngine
             deltaTime = dt * timeScale;
             time += deltaTime;
             timeSinceLevelLoad += deltaTime;
+            _fixedPending += deltaTime;
+        }
+
+        /// <summary>Runs the step once per fixedDeltaTime of the scaled time pending, with deltaTime
+        /// reading fixedDeltaTime meanwhile, as during the engine's FixedUpdate.</summary>
+        internal static void FixedSteps(Action step)
+        {
+            var frameDeltaTime = deltaTime;
+            while (fixedDeltaTime > 0 && _fixedPending >= fixedDeltaTime - 1e-6f)
+            {
+                _fixedPending -= fixedDeltaTime;
+                deltaTime = fixedDeltaTime;
+                step();
+            }
+            deltaTime = frameDeltaTime;
         }
 
         internal static void LevelLoaded()
@@ -32,7 +48,7 @@ namespace UnityEngine
 
         internal static void ResetForHost()
         {
-            deltaTime = time = unscaledTime = timeSinceLevelLoad = 0;
+            deltaTime = time = unscaledTime = timeSinceLevelLoad = _fixedPending = 0;
             timeScale = 1;
             fixedDeltaTime = 0.02f;
         }

@@ -27,8 +27,8 @@ namespace UnityEngine
             public float Repeat;
         }
 
-        /// <summary>Plays one frame: pending Starts, FixedUpdate, Update, due Invokes and coroutine steps,
-        /// the animators, then LateUpdate.</summary>
+        /// <summary>Plays one frame: pending Starts, FixedUpdate once per Time.fixedDeltaTime of scaled time,
+        /// Update, due Invokes and coroutine steps, the animators, then LateUpdate.</summary>
         public static void Frame(float deltaTime)
         {
             Dispatch(() => FrameBody(deltaTime));
@@ -67,7 +67,7 @@ namespace UnityEngine
             _frame++;
             Time.Advance(deltaTime);
             RunPendingStarts();
-            if (Time.timeScale > 0) Broadcast("FixedUpdate");
+            Time.FixedSteps(() => Broadcast("FixedUpdate"));
             Broadcast("Update");
             RunInvokes();
             StepCoroutines();

@@ -67,7 +67,7 @@ public class CoreRulesTests
         Host.Tap(Vector2.zero);
         Host.Tap(Vector2.zero);
         s.PutBallOnBat();
-        Host.Frames(70); // at MinX
+        Host.Frames(85); // at MinX
         EngineLoop.Run(2.8f);
         Assert.False(wall.GetComponent<Animator>().GetBool("allow_explode"));
         EngineLoop.Run(0.3f);

@@ -108,6 +108,23 @@ public class PauseTests
     }
 
     [Fact]
+    public void J19_UnderThePauseTheWallMovesATenthAsFarPerRealSecond()
+    {
+        Build();
+        Host.Tap(Touch);
+        Host.Tap(Touch);
+        s.PutBallOnBat(); // the hit sets the wall moving
+        var wall = s.Wall.transform;
+        var x = wall.position.x;
+        Host.Frames(30);
+        var halfSecond = x - wall.position.x;
+        pause.Click();
+        x = wall.position.x;
+        Host.Frames(120);
+        Assert.InRange(x - wall.position.x, halfSecond * 0.4f - 0.05f, halfSecond * 0.4f + 0.05f); // within one step
+    }
+
+    [Fact]
     public void J19_LongSuspendReportsOneAppOpenAndResetsToSplash_ShortOnePauses()
     {
         Build();
