@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine: sprites, renderers, materials, particles and an orthographic camera.
-// Nothing is drawn; renderers hold their values.
+// Nothing is drawn; renderers hold their values; a particle system plays or stops, with its children
+// when asked.
 using System.Linq;
 
 namespace UnityEngine
@@ -71,12 +72,18 @@ namespace UnityEngine
 
         public void Stop(bool withChildren = true, ParticleSystemStopBehavior stopBehavior = ParticleSystemStopBehavior.StopEmitting)
         {
-            isPlaying = false;
+            foreach (var ps in Systems(withChildren)) ps.isPlaying = false;
         }
 
+        /// <summary>Whether the system, or with withChildren any system among its children, plays.</summary>
         public bool IsAlive(bool withChildren = true)
         {
-            return isPlaying;
+            return Systems(withChildren).Any(ps => ps.isPlaying);
+        }
+
+        private ParticleSystem[] Systems(bool withChildren)
+        {
+            return withChildren ? GetComponentsInChildren<ParticleSystem>(true) : new[] {this};
         }
 
         public MainModule main

@@ -146,4 +146,21 @@ public class ShowcaseTests
         Assert.Contains("dummy", log.ToString());
         Assert.Contains("I AM AN OBJECT", log.ToString());
     }
+
+    [Fact]
+    public void J24_MagicButtonStopsItsSparksAndWaitsForThemToDie()
+    {
+        var magic = Host.New("Magic");
+        var root = magic.With<ParticleSystem>();
+        var sparks = Host.New("Sparks", magic).With<ParticleSystem>();
+        var button = magic.With<magicEffectButton>(m => m.button = "m");
+        magic.SetActive(true);
+        Host.Frames(1);
+        Assert.False(sparks.isPlaying);
+        button.offOnButton();
+        Assert.True(root.isPlaying && sparks.isPlaying);
+        root.Stop(false); // the root's particles die out first
+        button.offOnButton();
+        Assert.False(root.isPlaying); // ignored while the sparks live
+    }
 }
