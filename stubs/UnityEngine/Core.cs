@@ -195,6 +195,7 @@ namespace UnityEngine
     public static class Input
     {
         private static Touch[] _touches = new Touch[0];
+        private static readonly HashSet<string> KeysDown = new HashSet<string>();
 
         /// <summary>Host side: the touches the next frames read, until set again.</summary>
         public static void SetTouches(params Touch[] touches) // host side
@@ -206,6 +207,17 @@ namespace UnityEngine
         public static void SetTouch(Vector2 position, TouchPhase phase, Vector2 delta = default(Vector2)) // host side
         {
             SetTouches(new Touch {position = position, phase = phase, deltaPosition = delta});
+        }
+
+        /// <summary>Host side: the key goes down in the next frame, for that frame only.</summary>
+        public static void PressKey(string name) // host side
+        {
+            KeysDown.Add(name);
+        }
+
+        internal static void EndFrame()
+        {
+            KeysDown.Clear();
         }
 
         public static int touchCount
@@ -223,7 +235,8 @@ namespace UnityEngine
             return _touches[index];
         }
 
-        // The device is a touch screen: it has no mouse and no keys, so none is ever pressed.
+        // The device is a touch screen: it has no mouse, so no mouse button is ever pressed; a key goes
+        // down only when the host presses it.
         public static Vector3 mousePosition
         {
             get { return Vector3.zero; }
@@ -246,7 +259,7 @@ namespace UnityEngine
 
         public static bool GetKeyDown(string name)
         {
-            return false;
+            return KeysDown.Contains(name);
         }
 
         public static float GetAxis(string axisName)
@@ -257,6 +270,7 @@ namespace UnityEngine
         internal static void ResetForHost()
         {
             _touches = new Touch[0];
+            KeysDown.Clear();
         }
     }
 

@@ -74,6 +74,7 @@ namespace UnityEngine
             foreach (var animator in AllComponents().OfType<Animator>().ToArray())
                 if (animator.isActiveAndEnabled) animator.Advance(Time.deltaTime);
             Broadcast("LateUpdate");
+            Input.EndFrame();
         }
 
         /// <summary>Plays frames of deltaTime until the given seconds of unscaled time have passed.</summary>

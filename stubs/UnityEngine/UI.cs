@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine's UI, scenes, analytics and other small namespaces. UI elements hold
-// their values; nothing is drawn. Analytics events are kept for the host to read.
+// their values, and a toggle tells its listeners when its value changes; nothing is drawn. Analytics
+// events are kept for the host to read.
 using System.Collections.Generic;
 using System.Linq;
 
@@ -34,7 +35,36 @@ namespace UnityEngine.UI
 
     public class Toggle : Behaviour
     {
-        public bool isOn;
+        public ToggleEvent onValueChanged = new ToggleEvent();
+        private bool _isOn;
+
+        /// <summary>Setting a new value tells the onValueChanged listeners.</summary>
+        public bool isOn
+        {
+            get { return _isOn; }
+            set
+            {
+                if (_isOn == value) return;
+                _isOn = value;
+                onValueChanged.Invoke(value);
+            }
+        }
+
+        /// <summary>The listeners a scene wires to the toggle (the host adds them), called in order.</summary>
+        public class ToggleEvent
+        {
+            private readonly List<System.Action<bool>> _listeners = new List<System.Action<bool>>();
+
+            public void AddListener(System.Action<bool> call)
+            {
+                _listeners.Add(call);
+            }
+
+            internal void Invoke(bool value)
+            {
+                foreach (var call in _listeners.ToArray()) call(value);
+            }
+        }
     }
 
     public class CanvasScaler : Behaviour

@@ -163,4 +163,27 @@ public class ShowcaseTests
         button.offOnButton();
         Assert.False(root.isPlaying); // ignored while the sparks live
     }
+
+    [Fact]
+    public void J24_AKeyFlipsTheEffectThroughItsToggle()
+    {
+        var effect = Host.New("Effect");
+        var ps = effect.With<ParticleSystem>();
+        var toggle = Host.New("Toggle", effect).With<Toggle>();
+        var loop = effect.With<EffectButtonLoop>(e =>
+        {
+            e.button = "e";
+            e.myToggle = toggle;
+            e.ps = ps;
+        });
+        toggle.onValueChanged.AddListener(on => loop.offOnButton()); // wired as in the showcase scene
+        effect.SetActive(true);
+        Host.Frames(1);
+        Input.PressKey("e");
+        Host.Frames(2); // down for one frame only
+        Assert.True(toggle.isOn && ps.emission.enabled);
+        Input.PressKey("e");
+        Host.Frames(1);
+        Assert.False(ps.emission.enabled);
+    }
 }
