@@ -1,7 +1,8 @@
 // Stand-in for the ironSource ad mediation SDK, holding only what the game's code calls
 // (AdsShower, DestroyBanner, IronSrcPause). IronSource.Agent keeps the banner's state (loaded,
 // shown, position), the interstitial's (loaded, shown) and a rewarded video that is available
-// and, when shown, completes at once and calls back its reward. No ad is fetched or drawn.
+// and, when shown, stays on screen until the host has it watched (the reward, then the close) or
+// skipped (the close only). No ad is fetched or drawn.
 using System;
 
 public enum IronSourceBannerPosition
@@ -13,6 +14,7 @@ public enum IronSourceBannerPosition
 public class IronSource
 {
     private static IronSource _agent = new IronSource();
+    private bool _rewardedVideoOnScreen;
 
     public static IronSource Agent
     {
@@ -70,13 +72,12 @@ public class IronSource
         return RewardedVideoAvailable;
     }
 
-    /// <summary>An available video plays to its end at once: the reward, then the close.</summary>
+    /// <summary>Puts an available video on screen, where it stays until the host finishes it.</summary>
     public void showRewardedVideo()
     {
         if (!RewardedVideoAvailable) return;
         RewardedVideosShown++;
-        if (onRewardedVideoAdRewarded != null) onRewardedVideoAdRewarded();
-        if (onRewardedVideoAdClosed != null) onRewardedVideoAdClosed();
+        _rewardedVideoOnScreen = true;
     }
 
     public void onApplicationPause(bool isPaused)
@@ -90,6 +91,16 @@ public class IronSource
         if (!InterstitialShown) return;
         InterstitialShown = false;
         if (onInterstitialAdClosed != null) onInterstitialAdClosed();
+    }
+
+    // host side: the player watches the video on screen to its end (the reward, then the close) or
+    // skips it (the close only)
+    public void FinishRewardedVideoForHost(bool watched)
+    {
+        if (!_rewardedVideoOnScreen) return;
+        _rewardedVideoOnScreen = false;
+        if (watched && onRewardedVideoAdRewarded != null) onRewardedVideoAdRewarded();
+        if (onRewardedVideoAdClosed != null) onRewardedVideoAdClosed();
     }
 
     // host side

@@ -102,7 +102,11 @@ public class AdsTests
         root.SetActive(true);
         EngineLoop.Run(seconds);
         Assert.Equal(game % 3 == 0, Sdk.InterstitialLoaded);
-        if (rewarded) AdsShower.Instance.ShowRewardedVideoAd(() => { }, null);
+        if (rewarded)
+        {
+            AdsShower.Instance.ShowRewardedVideoAd(() => { }, null);
+            Sdk.FinishRewardedVideoForHost(true);
+        }
         gameOver.ShowGameOver();
         Assert.Equal(shows ? 1 : 0, Sdk.InterstitialsShown);
         Assert.Equal(shows, AdsShower.Instance.IsShowingAd);
