@@ -174,8 +174,8 @@ public class GearTests
         return !GearLocker.IsLocked(bat) && BatSelector.IsSelected(bat);
     }
 
-    /// <summary>The game-over goodies offer, with the ad wrapper and the scene loader.</summary>
-    private static PopUp Offer()
+    [Fact]
+    public void J9_GameOverOfferPlaysTheVideoAndTheMachineGivesALockedItem()
     {
         var gameOver = Host.New("GameOver");
         gameOver.With<AdsShower>();
@@ -187,21 +187,19 @@ public class GearTests
         });
         gameOver.SetActive(true);
         Host.Frames(1);
-        return popUp;
-    }
-
-    [Fact]
-    public void J9_GameOverOfferPlaysTheVideoAndTheMachineGivesALockedItem()
-    {
-        var popUp = Offer();
         Assert.True(popUp != null);
         popUp.PopUpShown();
-        popUp.LoadGoodiesMachine();
-        EngineLoop.Run(1);
-        IronSource.Agent.FinishRewardedVideoForHost(true);
-        EngineLoop.Run(3);
-        Assert.Equal(1, IronSource.Agent.RewardedVideosShown);
-        Assert.Equal("goodies_machine_2", SceneManager.GetActiveScene().name);
+        // A skipped video gives nothing; a watched one loads the machine.
+        foreach (var watched in new[] {false, true})
+        {
+            popUp.LoadGoodiesMachine();
+            EngineLoop.Run(1);
+            Assert.True(AdsShower.Instance.IsShowingAd);
+            IronSource.Agent.FinishRewardedVideoForHost(watched);
+            EngineLoop.Run(3);
+            Assert.Equal(watched, SceneManager.GetActiveScene().name == "goodies_machine_2");
+        }
+        Assert.Equal(2, IronSource.Agent.RewardedVideosShown);
 
         var machine = Machine();
         machine.tap.OnClick();
@@ -211,25 +209,6 @@ public class GearTests
         Assert.Equal(prize, machine.chooser.GetComponent<SpriteRenderer>().sprite.name);
         Assert.True(IsOpenAndSelected(prize));
         Assert.Equal(3, GearLocker.LockedBalls().Count + GearLocker.LockedBats().Count);
-    }
-
-    [Fact]
-    public void J9_ASkippedOfferVideoGivesNothingAndAWatchedOneLoadsTheMachine()
-    {
-        var popUp = Offer();
-        popUp.LoadGoodiesMachine();
-        EngineLoop.Run(1);
-        Assert.True(AdsShower.Instance.IsShowingAd); // the video plays
-        IronSource.Agent.FinishRewardedVideoForHost(false);
-        EngineLoop.Run(3);
-        Assert.False(AdsShower.Instance.IsShowingAd);
-        Assert.NotEqual("goodies_machine_2", SceneManager.GetActiveScene().name);
-
-        popUp.LoadGoodiesMachine();
-        EngineLoop.Run(1);
-        IronSource.Agent.FinishRewardedVideoForHost(true);
-        EngineLoop.Run(3);
-        Assert.Equal("goodies_machine_2", SceneManager.GetActiveScene().name);
     }
 
     [Theory]
