@@ -189,10 +189,17 @@ public class GearTests
         Host.Frames(1);
         Assert.True(popUp != null);
         popUp.PopUpShown();
-        popUp.LoadGoodiesMachine();
-        EngineLoop.Run(3);
-        Assert.Equal(1, IronSource.Agent.RewardedVideosShown);
-        Assert.Equal("goodies_machine_2", SceneManager.GetActiveScene().name);
+        // A skipped video gives nothing; a watched one loads the machine.
+        foreach (var watched in new[] {false, true})
+        {
+            popUp.LoadGoodiesMachine();
+            EngineLoop.Run(1);
+            Assert.True(AdsShower.Instance.IsShowingAd);
+            IronSource.Agent.FinishRewardedVideoForHost(watched);
+            EngineLoop.Run(3);
+            Assert.Equal(watched, SceneManager.GetActiveScene().name == "goodies_machine_2");
+        }
+        Assert.Equal(2, IronSource.Agent.RewardedVideosShown);
 
         var machine = Machine();
         machine.tap.OnClick();
