@@ -41,6 +41,7 @@ public class Score : MonoBehaviour
     private bool _isRoundOver;
     private bool _isBossLevel;
     private readonly bool[] _newHighScoreAnnounced = new bool[3];
+    private static readonly TimeScope[] RecordScopes = {TimeScope.AllTime, TimeScope.Today, TimeScope.Week};
 
     [UsedImplicitly]
     private void OnEnable()
@@ -99,6 +100,22 @@ public class Score : MonoBehaviour
                 return WeeklyDateKey;
             default:
                 return null;
+        }
+    }
+
+    /// <summary>
+    /// The scope's old record; the daily and weekly ones read 0 once their time has passed.
+    /// </summary>
+    private static int GetOldRecord(TimeScope timeScope)
+    {
+        switch (timeScope)
+        {
+            case TimeScope.Today:
+                return GetOldDailyRecord();
+            case TimeScope.Week:
+                return GetOldWeeklyRecord();
+            default:
+                return PlayerPrefs.GetInt(AllTimeHighScoreKey);
         }
     }
 
@@ -181,16 +198,13 @@ public class Score : MonoBehaviour
     private void AnnounceNewHighScores()
     {
         if (!Player.IsSinglePlayer || _isBossLevel) return;
-        AnnounceNewHighScore(PlayerPrefs.GetInt(AllTimeHighScoreKey), TimeScope.AllTime);
-        AnnounceNewHighScore(GetOldDailyRecord(), TimeScope.Today);
-        AnnounceNewHighScore(GetOldWeeklyRecord(), TimeScope.Week);
-    }
-
-    private void AnnounceNewHighScore(int oldRecord, TimeScope timeScope)
-    {
-        if (_score <= oldRecord || _newHighScoreAnnounced[(int) timeScope]) return;
-        _newHighScoreAnnounced[(int) timeScope] = true;
-        if (OnNewHighScore != null) OnNewHighScore(oldRecord, _score, timeScope);
+        foreach (var timeScope in RecordScopes)
+        {
+            var oldRecord = GetOldRecord(timeScope);
+            if (_score <= oldRecord || _newHighScoreAnnounced[(int) timeScope]) continue;
+            _newHighScoreAnnounced[(int) timeScope] = true;
+            if (OnNewHighScore != null) OnNewHighScore(oldRecord, _score, timeScope);
+        }
     }
 
     private static bool IsScoreX2()
@@ -236,19 +250,14 @@ public class Score : MonoBehaviour
         // Records are single-player records; a two-player rally keeps none.
         if (Player.IsSinglePlayer)
         {
-            KeepRecord(PlayerPrefs.GetInt(AllTimeHighScoreKey), TimeScope.AllTime);
-            KeepRecord(GetOldDailyRecord(), TimeScope.Today);
-            KeepRecord(GetOldWeeklyRecord(), TimeScope.Week);
+            foreach (var timeScope in RecordScopes)
+            {
+                WriteNewRecordIfNeeded(GetOldRecord(timeScope), _score, GetScoreKeyForTimeScope(timeScope), timeScope);
+            }
             KeepLongestCombo();
         }
 
         FireOnGameOver(_score, false);
-    }
-
-    private void KeepRecord(int oldRecord, TimeScope timeScope)
-    {
-        if (_score <= oldRecord) return;
-        WriteNewRecordIfNeeded(oldRecord, _score, GetScoreKeyForTimeScope(timeScope), timeScope);
     }
 
     private void KeepLongestCombo()
