@@ -87,6 +87,7 @@ public class CameraZoomV2 : MonoBehaviour
 	private void ZoomOutAndFollowBall()
 	{
 		_zoomOut = true;
+		_zoomOutT = 0f;
 	}
 
 	private void ZoomIn()

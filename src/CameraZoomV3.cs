@@ -86,6 +86,7 @@ public class CameraZoomV3 : MonoBehaviour
 	private void HandleServe()
 	{
 		_zoomOut = true;
+		_zoomOutT = 0f;
 		// _followBall is set here so following continues once the zoom-out ends.
 		_followBall = true;
 		_followWall = false;

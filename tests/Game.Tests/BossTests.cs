@@ -124,10 +124,11 @@ public class BossTests
         public Animator Camera;
         public readonly Dictionary<Boss, GameObject> Bosses = new Dictionary<Boss, GameObject>();
 
-        /// <summary>Serve, whack until the wall may explode, smash it and let the ball enter it.</summary>
+        /// <summary>Serve, let the camera zoom out, whack until the wall may explode, smash it and let the ball enter it.</summary>
         public void SmashWall(GameObject wall)
         {
             Host.Tap(new Vector2(540, 400));
+            EngineLoop.Run(1.2f);
             Host.Tap(new Vector2(540, 400));
             G.PutBallOnBat();
             EngineLoop.Run(2);
@@ -233,6 +234,11 @@ public class BossTests
         Assert.True(firstBall == null);
         Assert.True(b.G.Ball.Hand.activeSelf);
         Assert.True(b.G.Input.ReadPresses);
+        // The new ball's serve zooms out over a second again, from the view near the player.
+        Host.Tap(new Vector2(540, 400));
+        b.G.Ball.transform.position = new Vector3(19, 0);
+        Host.Frames(1);
+        Assert.InRange(b.G.Camera.orthographicSize, 5, 5.1f);
 
         b.SmashWall(b.Bosses[Boss.ZigZag]);
         Assert.True(DefeatedBosses.IsDefeated(Boss.ZigZag));
