@@ -303,7 +303,6 @@ public class BossTests
     [Fact]
     public void ImpossibleModeWalksEveryBossThenSavesItsDefeatWithAllPowerUps()
     {
-        BossLevel.EnableSingleBossLevel(Boss.Cannon);
         BossLevel.EnableImpossibleModeBossLevel();
         var b = BuildBossLevel();
         var met = new List<string>();

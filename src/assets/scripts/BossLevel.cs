@@ -93,9 +93,9 @@ namespace assets.scripts {
             DisableBossLevel();
             _isImpossibleMode = PlayerPrefs.GetInt(IsImpossibleModeKey) == 1;
             var nextBossString = PlayerPrefs.GetString(NextBossKey);
-            // Throws if the stored name is missing or is not a Boss member. Impossible mode still
-            // parses it even though the value goes unused there.
-            SingleBoss = (Boss) Enum.Parse(typeof(Boss), nextBossString);
+            // Throws if the stored name is missing or is not a Boss member. Impossible mode leaves
+            // it unread, as the value goes unused there.
+            if (!_isImpossibleMode) SingleBoss = (Boss) Enum.Parse(typeof(Boss), nextBossString);
             Debug.Log("BossLevel: SingleBoss[" + SingleBoss + "] , ImpMode[" + _isImpossibleMode + "]");
             ReportBossGameStart();
         }
