@@ -111,7 +111,7 @@ public class PowerUps : MonoBehaviour
                 continue;
             }
             SetPowerUpIfNotExpired(powerUp);
-            // Only the first active flag is restored, even when several are set.
+            // Only the first unexpired flag is restored, even when several are set.
             return;
         }
         // With no flag set, listeners still get None so they can set themselves up.
@@ -129,8 +129,9 @@ public class PowerUps : MonoBehaviour
         var oldDate = PlayerPrefs.GetString(DateKey(type));
         if (IsNowNewDay(oldDate))
         {
+            // Cleared, then the search starts again for a later flag, or None.
             DeactivatePowerUp(type);
-            SetCurrPowerUp(Type.None, DateTime.Now);
+            Start();
             return;
         }
        // The saved start time is passed on so the countdown covers the time left rather than a

@@ -102,14 +102,16 @@ public class PowerUpTests
         Assert.Equal(restored != Type.None, s.Badge.enabled);
     }
 
-    [Fact]
-    public void OfSeveralSavedPowerUpsTheFirstDeclaredIsRestored()
+    [Theory]
+    [InlineData(2, Type.SuperBall)]
+    [InlineData(25, Type.ScoreX2)]
+    public void OfSeveralSavedPowerUpsTheFirstDeclaredUnexpiredIsRestored(double superBallHoursAgo, Type restored)
     {
         SavePowerUp(Type.ScoreX2, 1);
-        SavePowerUp(Type.SuperBall, 2);
+        SavePowerUp(Type.SuperBall, superBallHoursAgo);
         var s = Build();
         Host.Frames(1);
-        Assert.Equal("SuperBall!", s.Label.text);
+        Assert.Equal(restored + "!", s.Label.text);
     }
 
     [Fact]
