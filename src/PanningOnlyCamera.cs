@@ -61,6 +61,8 @@ public class PanningOnlyCamera : MonoBehaviour
         GetComponent<Rigidbody>().velocity = Vector3.zero;
         _easePanToStop = false;
         _didMove = false;
+        _prevDeltaY = 0;
+        _prevDeltaX = 0;
     }
 
     private void HandleMove(Vector2 startPos, Vector2 currPos, Vector2 deltaMove, float deltaTime)

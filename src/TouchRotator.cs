@@ -60,6 +60,7 @@ public class TouchRotator : MonoBehaviour
     {
         _easePanToStop = false;
         _didMove = false;
+        _prevDeltaY = 0;
     }
 
     private void HandleMove(Vector2 startPos, Vector2 currPos, Vector2 deltaMove, float deltaTime)

@@ -151,6 +151,10 @@ public class CameraTests
         Assert.Equal(0.8f, stopped.x);
         Host.Frames(10);
         Assert.Equal(stopped, cam.transform.position);
+        // A tap after it does not glide again.
+        Host.Tap(new Vector2(500, 900));
+        Host.Frames(10);
+        Assert.Equal(stopped, cam.transform.position);
 
         // A drag that starts on a UI button does not pan.
         Drag(Vector2.zero, new Vector2(0, 100));

@@ -137,6 +137,11 @@ public class PickerTests
         Assert.True(_tiles[1].GetComponent<Animator>().GetBool("hide"));
         Assert.Equal(1, _tiles[3].SelectSound.PlayCount);
         Assert.True(_button.enabled);
+        // A tap after the drag does not turn the carousel again.
+        Host.Tap(new Vector2(540, 960));
+        Host.Frames(2);
+        Assert.Equal(315, _carousel.transform.localEulerAngles.y, 3);
+        EngineLoop.Run(1);
 
         Drag(150, () => Assert.Equal(0, _button.image.color.a));
         Assert.True(popUp.activeSelf);
