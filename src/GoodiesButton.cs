@@ -19,16 +19,21 @@ public class GoodiesButton : MonoBehaviour
 
     private Sprite _origSprite;
     private Vector3 _origPosition;
+    private Vector3 _origScale;
 
     public void PressButton()
     {
         ButtonSound.Play();
         
-        // Captured on every press, so a second press inside PressedTime stores the pressed sprite
-        // and position as the originals.
-        _origSprite = SpriteRenderer.sprite;
-        var position = gameObject.transform.position;
-        _origPosition = new Vector3(position.x, position.y, position.z);
+        // Captured only while the button is up, so a second press inside PressedTime keeps the
+        // originals.
+        if (SpriteRenderer.sprite != Pressed)
+        {
+            _origSprite = SpriteRenderer.sprite;
+            var position = gameObject.transform.position;
+            _origPosition = new Vector3(position.x, position.y, position.z);
+            _origScale = gameObject.transform.localScale;
+        }
 
         gameObject.transform.position = PressedTransform.position;
         gameObject.transform.localScale = PressedTransform.localScale;
@@ -45,9 +50,7 @@ public class GoodiesButton : MonoBehaviour
         yield return new WaitForSeconds(PressedTime);
 
         gameObject.transform.position = _origPosition;
-        // Restores scale to one rather than a saved value, so a button placed at another scale
-        // changes size after its first press.
-        gameObject.transform.localScale = new Vector3(1f, 1f, 1f);
+        gameObject.transform.localScale = _origScale;
         SpriteRenderer.sprite = _origSprite;
     }
 }

@@ -154,10 +154,11 @@ public class GearTests
         var button = buttonObject.With<GoodiesButton>(b =>
         {
             b.ButtonSound = buttonObject.With<AudioSource>();
-            b.SpriteRenderer = buttonObject.With<SpriteRenderer>();
+            b.SpriteRenderer = buttonObject.With<SpriteRenderer>(r => r.sprite = new Sprite("up"));
             b.Pressed = new Sprite("pressed");
             b.PressedTime = 0.2f;
             b.PressedTransform = Host.New("PressedPlace", scene).transform;
+            b.PressedTransform.position = new Vector3(0, -1);
             b.ArmEffector = Host.New("Arm", scene).With<AreaEffector2D>(a => a.enabled = false);
         });
         var tap = Host.New("InvisibleButton", scene).With<GoodiesInvisbleButton>(t => t.GoodiesButton = button);
@@ -209,6 +210,11 @@ public class GearTests
         Assert.Equal(prize, machine.chooser.GetComponent<SpriteRenderer>().sprite.name);
         Assert.True(IsOpenAndSelected(prize));
         Assert.Equal(3, GearLocker.LockedBalls().Count + GearLocker.LockedBats().Count);
+        // Pressed again before it springs back, the button still returns to its look and place.
+        machine.button.PressButton();
+        EngineLoop.Run(1);
+        Assert.Equal("up", machine.button.SpriteRenderer.sprite.name);
+        Assert.Equal(Vector3.zero, machine.button.transform.position);
     }
 
     [Theory]
