@@ -22,14 +22,17 @@ public class BlackoutCamera : MonoBehaviour {
     }
 
     private void StopBlackOutAnimation() {
-        // Restores the mask saved when the blackout started. If Stop arrives within 0.2 s of
-        // Start, the saved mask may still be stale.
+        // Restores the mask saved when the blackout started, and cancels a mask switch still
+        // waiting if Stop arrives within 0.2 s of Start.
+        StopAllCoroutines();
         _camera.cullingMask = _normalCullingMask;
         GetComponent<Animator>().SetTrigger("light");
     }
 
     private void StartBlackoutAnimation() {
         GetComponent<Animator>().SetTrigger("blackout");
+        // The current mask is saved before the switch, so Stop can restore it.
+        _normalCullingMask = _camera.cullingMask;
         StartCoroutine(ChangeCullingMask());
     }
 
@@ -37,8 +40,6 @@ public class BlackoutCamera : MonoBehaviour {
         // The mask switch is delayed 0.2 s, presumably so the blackout animation can cover the
         // screen first.
         yield return new WaitForSeconds(.2f);
-        // The current mask is saved just before it is overwritten, so Stop can restore it.
-        _normalCullingMask = _camera.cullingMask;
         _camera.cullingMask = BlackoutValues.cullingMask;
     }
 }

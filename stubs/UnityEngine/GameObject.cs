@@ -352,6 +352,11 @@ namespace UnityEngine
             return EngineLoop.StartCoroutine(this, routine);
         }
 
+        public void StopAllCoroutines()
+        {
+            EngineLoop.StopCoroutines(this);
+        }
+
         public void Invoke(string methodName, float time)
         {
             EngineLoop.AddInvoke(this, methodName, time, -1);

@@ -81,7 +81,8 @@ public class BossBehaviourTests
         boss.SetActive(true);
         var player = s.Player.GetComponent<SpriteRenderer>();
 
-        boss.With<BossIntro>().FireBossIntroDone();
+        var intro = boss.With<BossIntro>();
+        intro.FireBossIntroDone();
         Host.Frames(15);
         Assert.True(cameraAnimator.GetBool("blackout"));
         Assert.Equal(2, s.Camera.cullingMask);
@@ -102,6 +103,12 @@ public class BossBehaviourTests
         Assert.Equal(-1, s.Camera.cullingMask);
         Assert.True(cameraAnimator.GetBool("light"));
         Assert.Equal(0, camera.transform.eulerAngles.z, 3);
+
+        // A blackout that stops before its mask switch leaves the normal mask.
+        intro.FireBossIntroDone();
+        boss.SendMessage("StopBlackout");
+        Host.Frames(15);
+        Assert.Equal(-1, s.Camera.cullingMask);
     }
 
     [Fact]
