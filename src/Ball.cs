@@ -233,12 +233,11 @@ public class Ball : MonoBehaviour
         // below sends it right. Example: vx = 1, BumpVelocityX = 3, WhackForce = 2 gives -3, then
         // 6, before clamping.
         var velocity = Math.Abs(_rigidbody2D.velocity.x) > BumpVelocityX ? _rigidbody2D.velocity.x : BumpVelocityX*-1;
-        // Only the upper bound is clamped; a large negative result gets through Math.Min
-        // unchanged.
-        var clampedVelocity = Math.Min(velocity*-1*WhackForce, MaxVelocityX);
+        // Both directions are held to the maximum and the top speed.
+        var clampedVelocity = Mathf.Clamp(velocity*-1*WhackForce, -MaxVelocityX, MaxVelocityX);
 
         if (_ballTopSpeed != null)
-            clampedVelocity = Mathf.Min(clampedVelocity, _ballTopSpeed.GetTopSpeed());
+            clampedVelocity = Mathf.Clamp(clampedVelocity, -_ballTopSpeed.GetTopSpeed(), _ballTopSpeed.GetTopSpeed());
 
         return clampedVelocity;
     }

@@ -10,8 +10,7 @@ public class BallSpriteReplacer : MonoBehaviour
     [UsedImplicitly]
     private void OnEnable()
     {
-        // The event is hooked only when this sprite is the saved choice when enabled. Changing the
-        // choice between enable and disable leaves the handler attached.
+        // The event is hooked only when this sprite is the saved choice when enabled.
         var ball = BallSelector.GetSelectedFromDb();
         if (ball != BallSprite)
             return;
@@ -22,10 +21,7 @@ public class BallSpriteReplacer : MonoBehaviour
     [UsedImplicitly]
     private void OnDisable()
     {
-        var ball = BallSelector.GetSelectedFromDb();
-        if (ball != BallSprite)
-            return;
-
+        // Unhooked whatever the choice is now, as it may have changed since OnEnable.
         Ball.OnBallStart -= ReplaceSprite;
     }
 

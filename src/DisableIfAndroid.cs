@@ -6,7 +6,9 @@ using UnityEngine;
         // ReSharper disable once UnusedMember.Local
         private void Awake()
         {
-            // Removes its object on wake, wherever it sits in a scene.
+#if UNITY_ANDROID
+            // Removes its object on wake in Android builds, wherever it sits in a scene.
             Destroy(gameObject);
+#endif
         }
     }

@@ -8,10 +8,10 @@ using UnityEngine;
         public GameObject[] GameObjects;
 
         /// <summary>
-        /// Listed objects turn on when this wakes and off when this is disabled, so they follow its
-        /// state.
+        /// Listed objects turn on when this is enabled and off when this is disabled, so they follow
+        /// its state.
         /// </summary>
-        private void Awake()
+        private void OnEnable()
         {
             foreach (GameObject o in GameObjects) {
                 o.SetActive(true);
