@@ -51,7 +51,7 @@ public class AdsTests
     }
 
     [Fact]
-    public void J18_BannerShowsMovesHidesAndIsDestroyedAndTheSdkHearsPauses()
+    public void BannerShowsMovesHidesAndIsDestroyedAndTheSdkHearsPauses()
     {
         GameObject root;
         var gameOver = Scene(out root);

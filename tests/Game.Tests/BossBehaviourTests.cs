@@ -65,7 +65,7 @@ public class BossBehaviourTests
     }
 
     [Fact]
-    public void J12_BlackoutAndFlipper_DarkenFadeAndTurnTheViewUntilTheBossExplodes()
+    public void BlackoutAndFlipper_DarkenFadeAndTurnTheViewUntilTheBossExplodes()
     {
         var s = Scene(false);
         var camera = s.Camera.gameObject;
@@ -112,7 +112,7 @@ public class BossBehaviourTests
     }
 
     [Fact]
-    public void J12_Portals_OpenWhereTheBallWillPassAndSendItToTheOtherPortal()
+    public void Portals_OpenWhereTheBallWillPassAndSendItToTheOtherPortal()
     {
         var s = Scene(false);
         s.Ball.gameObject.With<BallHitPredictor>(p => p.PortalLayer = 1 << 8);
@@ -159,7 +159,7 @@ public class BossBehaviourTests
     }
 
     [Fact]
-    public void J12_CurvesHungryAndStickyBall_ActOnTheBallTheBossLevelServes()
+    public void CurvesHungryAndStickyBall_ActOnTheBallTheBossLevelServes()
     {
         BossLevel.EnableSingleBossLevel(Boss.Hungry);
         var level = Host.New("BossLevel").With<BossLevel>(l => l.BossWallParent = Host.New("BossWall"));
@@ -212,7 +212,7 @@ public class BossBehaviourTests
     }
 
     [Fact]
-    public void J12_CerberusCannonAndCeiling_DelayedHitsAimedShotAndForceField()
+    public void CerberusCannonAndCeiling_DelayedHitsAimedShotAndForceField()
     {
         var s = Scene();
         var praise = Host.New("Superlatives");

@@ -86,7 +86,7 @@ public class BossTests
     }
 
     [Fact]
-    public void J10_ADefeatShowsCompleteThenTheRewardThenTheNextBossLocked()
+    public void ADefeatShowsCompleteThenTheRewardThenTheNextBossLocked()
     {
         PlayerPrefs.SetInt("GameCountKey", 3);
         var s = BuildScreen(Boss.ZigZag, Boss.Portals, Boss.Blackout);
@@ -212,7 +212,7 @@ public class BossTests
     }
 
     [Fact]
-    public void J11_TheBossAppearsAfterTheExplosionAndItsDefeatLeadsBackToTheBossScreen()
+    public void TheBossAppearsAfterTheExplosionAndItsDefeatLeadsBackToTheBossScreen()
     {
         var screen = BuildScreen();
         Host.Frames(1);

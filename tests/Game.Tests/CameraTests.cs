@@ -42,7 +42,7 @@ public class CameraTests
     }
 
     [Fact]
-    public void J23_ZoomCamerasFrameTheBallThroughServeHitsAndWallHitsAndTheIntroCameraLeaves()
+    public void ZoomCamerasFrameTheBallThroughServeHitsAndWallHitsAndTheIntroCameraLeaves()
     {
         GameObject intro = null;
         CameraZoom v1 = null;

@@ -31,7 +31,7 @@ public class ConsentTests
     }
 
     [Fact]
-    public void J16_ConsentIsAskedSavedWithItsDateAndGatesTheAppOpen()
+    public void ConsentIsAskedSavedWithItsDateAndGatesTheAppOpen()
     {
         var tenjin = Tenjin.getInstance("YOUR_TENJIN_API_KEY");
         Assert.Equal(Check, After(Scene(Intro, true)));

@@ -60,7 +60,7 @@ public class GearTests
     }
 
     [Fact]
-    public void J8_GearScreenShowsLocksAndChoiceAndTheGameUsesTheChosenGear()
+    public void GearScreenShowsLocksAndChoiceAndTheGameUsesTheChosenGear()
     {
         GearLocker.Unlock(BallSprite.FireBall);
         GearLocker.Unlock(BatSprite.Guitar);
@@ -176,7 +176,7 @@ public class GearTests
     }
 
     [Fact]
-    public void J9_GameOverOfferPlaysTheVideoAndTheMachineGivesALockedItem()
+    public void GameOverOfferPlaysTheVideoAndTheMachineGivesALockedItem()
     {
         var gameOver = Host.New("GameOver");
         gameOver.With<AdsShower>();

@@ -57,7 +57,7 @@ public class LeaderboardTests
     }
 
     [Fact]
-    public void J17_ReportsTheBestShowsTheBoardListsMockScoresAndShowsErrors()
+    public void ReportsTheBestShowsTheBoardListsMockScoresAndShowsErrors()
     {
         PlayerPrefs.SetInt(Score.AllTimeHighScoreKey, 42);
         var s = new Scores(false);

@@ -32,7 +32,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void J20_SoundToggleSavesMuteAndTheNextStartAppliesIt()
+    public void SoundToggleSavesMuteAndTheNextStartAppliesIt()
     {
         var go = Host.New("SoundToggle");
         var toggle = go.With<Toggle>();
@@ -57,7 +57,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void J21_ShareTakesAScreenshotThenSharesIt_LinksOpen()
+    public void ShareTakesAScreenshotThenSharesIt_LinksOpen()
     {
         var go = Host.New("Share");
         var share = go.With<NativeShare>();
@@ -78,7 +78,7 @@ public class MenuTests
     [Theory]
     [InlineData(true, "game_synotra")]
     [InlineData(false, "2players")]
-    public void J22_TapOnStartFadesThenStartsTheGame(bool single, string scene)
+    public void TapOnStartFadesThenStartsTheGame(bool single, string scene)
     {
         PlayerPrefs.SetInt("player_one_score", 3);
         SceneManager.SetActiveSceneName("splash");
@@ -118,7 +118,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void J22_SceneButtonsLoadTheirScenes()
+    public void SceneButtonsLoadTheirScenes()
     {
         Host.NewMainCamera();
         var input = Host.New("Input");
@@ -159,7 +159,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void J22_FirstLaunchShowsHintsAndTheSplashShowsTheSelectedAvatar()
+    public void FirstLaunchShowsHintsAndTheSplashShowsTheSelectedAvatar()
     {
         PlayerSelector.Select(PlayerAvatar.NinjaNeil);
         for (var launch = 0; launch < 2; launch++)
@@ -243,7 +243,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void J22_MenuInAndCanvasShrinkPlaceTheMenuBall()
+    public void MenuInAndCanvasShrinkPlaceTheMenuBall()
     {
         var m = BuildMenu(false);
         Assert.False(m.ShownOnShrink.enabled);
@@ -275,7 +275,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void J22_IntroLogoLeadsToSplash_FaderFadesThenGoes_FrameRateIs60()
+    public void IntroLogoLeadsToSplash_FaderFadesThenGoes_FrameRateIs60()
     {
         var intro = Host.New("Intro");
         var fader = Host.New("Fader", intro);

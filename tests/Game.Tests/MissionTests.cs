@@ -50,7 +50,7 @@ public class MissionTests
     }
 
     [Fact]
-    public void J6_CompletedMissionsUnlockAndBannerOneAtATimeThenTheRoundLeavesForTheSplash()
+    public void CompletedMissionsUnlockAndBannerOneAtATimeThenTheRoundLeavesForTheSplash()
     {
         Mission(typeof(WhackBoyMission), PlayerAvatar.WhackBoy);
         Mission(typeof(CaptainFriendshipMission), PlayerAvatar.CaptainFriendship);

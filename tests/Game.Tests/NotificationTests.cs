@@ -51,7 +51,7 @@ public class NotificationTests
     }
 
     [Fact]
-    public void J14_ButtonsSaveTheChoiceAndSwapWhileALockedBossGetsItsReminder()
+    public void ButtonsSaveTheChoiceAndSwapWhileALockedBossGetsItsReminder()
     {
         var start = DateTime.Now.AddHours(-3);
         OpenBossScreen(start);

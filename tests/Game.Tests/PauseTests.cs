@@ -71,7 +71,7 @@ public class PauseTests
     }
 
     [Fact]
-    public void J19_PauseFreezesShowsMenuIgnoresInputKeepsTotal_ResumeRestores_HomeGoesToSplash()
+    public void PauseFreezesShowsMenuIgnoresInputKeepsTotal_ResumeRestores_HomeGoesToSplash()
     {
         Build();
         Host.Tap(Touch);
@@ -108,7 +108,7 @@ public class PauseTests
     }
 
     [Fact]
-    public void J19_UnderThePauseTheWallMovesATenthAsFarPerRealSecond()
+    public void UnderThePauseTheWallMovesATenthAsFarPerRealSecond()
     {
         Build();
         Host.Tap(Touch);
@@ -125,7 +125,7 @@ public class PauseTests
     }
 
     [Fact]
-    public void J19_LongSuspendReportsOneAppOpenAndResetsToSplash_ShortOnePauses()
+    public void LongSuspendReportsOneAppOpenAndResetsToSplash_ShortOnePauses()
     {
         Build();
         Suspend(240);

@@ -98,7 +98,7 @@ public class PickerTests
     }
 
     [Fact]
-    public void J7_AfterAnUnlockTheSplashAnnouncesItAndTheCarouselPicksTheAvatarPlayedInGame()
+    public void AfterAnUnlockTheSplashAnnouncesItAndTheCarouselPicksTheAvatarPlayedInGame()
     {
         PlayerPrefs.SetInt(PlayerAvatar.PirateJack.ToString(), 1);
         MissionListener.UnlockPlayer(PlayerAvatar.FluffyDog);

@@ -67,7 +67,7 @@ public class PowerUpTests
     }
 
     [Fact]
-    public void J13_ADefeatedBossPowerUpIsRestoredAtTheNextStartAndShown()
+    public void ADefeatedBossPowerUpIsRestoredAtTheNextStartAndShown()
     {
         var game = Host.New("Managers");
         game.With<PowerUps>();

@@ -9,7 +9,7 @@ public class RallyTests
     }
 
     [Fact]
-    public void J1_FirstTapServesLaterTapsJumpAndBatHitsScore()
+    public void FirstTapServesLaterTapsJumpAndBatHitsScore()
     {
         var s = GameScene.Build();
         var totals = new System.Collections.Generic.List<int>();
@@ -44,7 +44,7 @@ public class RallyTests
     }
 
     [Fact]
-    public void J2_MissEndsTheRoundKeepsRecordsAndShowsGameOver()
+    public void MissEndsTheRoundKeepsRecordsAndShowsGameOver()
     {
         var s = GameScene.Build();
         Host.Tap(new Vector2(540, 400));
@@ -75,7 +75,7 @@ public class RallyTests
     }
 
     [Fact]
-    public void J2_ARoundPastTheRecordPlaysNoBooAndOneBelowItBoos()
+    public void ARoundPastTheRecordPlaysNoBooAndOneBelowItBoos()
     {
         int[] scores = {3, 1}, boos = {0, 1};
         for (var round = 0; round < 2; round++)

@@ -24,7 +24,7 @@ public class ShowcaseTests
     }
 
     [Fact]
-    public void J24_ShowcasePlacesACircleWalksTargetsAimsAndMovesWithinLimits()
+    public void ShowcasePlacesACircleWalksTargetsAimsAndMovesWithinLimits()
     {
         var orb = Host.New("Orb");
         var circle = At("Circle", new Vector3(1, 0, 0));
@@ -86,7 +86,7 @@ public class ShowcaseTests
     }
 
     [Fact]
-    public void J24_EffectButtonsSwitchParticlesAndHelpersWakeOrRemoveObjects()
+    public void EffectButtonsSwitchParticlesAndHelpersWakeOrRemoveObjects()
     {
         var effect = Host.New("Effect");
         var effectPs = effect.With<ParticleSystem>();
@@ -148,7 +148,7 @@ public class ShowcaseTests
     }
 
     [Fact]
-    public void J24_MagicButtonStopsItsSparksAndWaitsForThemToDie()
+    public void MagicButtonStopsItsSparksAndWaitsForThemToDie()
     {
         var magic = Host.New("Magic");
         var root = magic.With<ParticleSystem>();
@@ -165,7 +165,7 @@ public class ShowcaseTests
     }
 
     [Fact]
-    public void J24_AKeyFlipsTheEffectThroughItsToggle()
+    public void AKeyFlipsTheEffectThroughItsToggle()
     {
         var effect = Host.New("Effect");
         var ps = effect.With<ParticleSystem>();

@@ -4,11 +4,11 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-public class CoreJobsTests
+public class GameplayTests
 {
     private static readonly Vector2 Bottom = new Vector2(540, 400), Top = new Vector2(540, 1500);
 
-    public CoreJobsTests()
+    public GameplayTests()
     {
         EngineLoop.Reset();
     }
@@ -28,7 +28,7 @@ public class CoreJobsTests
     }
 
     [Fact]
-    public void J3_ExtraLifeRevivesTheBallOnceThenAMissEndsTheRound()
+    public void ExtraLifeRevivesTheBallOnceThenAMissEndsTheRound()
     {
         var s = Rally("ExtraLife");
         var msg = Host.New("ExtraLifeMsg");
@@ -62,7 +62,7 @@ public class CoreJobsTests
     }
 
     [Fact]
-    public void J4_WallHaltsAtMinXThenABottomSmashAndTheBallEnteringItExplodeTheWall()
+    public void WallHaltsAtMinXThenABottomSmashAndTheBallEnteringItExplodeTheWall()
     {
         var s = GameScene.Build();
         var wall = s.Wall.gameObject;
@@ -150,7 +150,7 @@ public class CoreJobsTests
     }
 
     [Fact]
-    public void J5_SavedTotalScoreGivesLevelLabelBarBackgroundAndTopSpeed()
+    public void SavedTotalScoreGivesLevelLabelBarBackgroundAndTopSpeed()
     {
         LevelScreen(600, 0, false);
         var s = GameScene.Build();
@@ -277,7 +277,7 @@ public class CoreJobsTests
     }
 
     [Fact]
-    public void J15_TwoPlayerServesByParityHitsPassTheTurnAndTheWinnerIsShown()
+    public void TwoPlayerServesByParityHitsPassTheTurnAndTheWinnerIsShown()
     {
         PlayerPrefs.SetInt(Score.PlayerOneScoreKey, 4); // left from the last match
         try
