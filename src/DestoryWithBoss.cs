@@ -3,7 +3,6 @@
 using assets.scripts;
 using UnityEngine;
 
-// ReSharper disable once InconsistentNaming
     // ReSharper disable once InconsistentNaming
     public class DestoryWithBoss : MonoBehaviour {
         private Boss _boss;

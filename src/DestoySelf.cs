@@ -2,7 +2,6 @@
 
 using UnityEngine;
 
-// ReSharper disable once InconsistentNaming
     // ReSharper disable once InconsistentNaming
     public class DestoySelf : MonoBehaviour {
         /// <summary>

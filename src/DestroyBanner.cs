@@ -6,14 +6,11 @@ using UnityEngine;
     public class DestroyBanner : MonoBehaviour {
 
         // ReSharper disable once UnusedMember.Local
-        // ReSharper disable once UnusedMember.Local
         private void Awake()
         {
             KillBanner();
         }
 
-        // ReSharper disable once UnusedMember.Local
-        // ReSharper disable once UnusedMember.Local
         // ReSharper disable once UnusedMember.Local
         private void Start()
         {

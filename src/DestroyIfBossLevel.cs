@@ -13,7 +13,6 @@ using UnityEngine;
         }
 
         // ReSharper disable once MemberCanBePrivate.Local
-        // ReSharper disable once MemberCanBePrivate.Local
         private void DestroySelf()
         {
             Debug.Log("Removing [" + gameObject.name + "] from Boss level");

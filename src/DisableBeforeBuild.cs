@@ -7,7 +7,6 @@ using UnityEngine;
     {
 
         // ReSharper disable once UnusedMember.Local
-        // ReSharper disable once UnusedMember.Local
 
         private void Start()
         {

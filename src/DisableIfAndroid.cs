@@ -3,7 +3,6 @@ using UnityEngine;
     public class DisableIfAndroid : MonoBehaviour
     {
         // ReSharper disable once UnusedMember.Local
-        // ReSharper disable once UnusedMember.Local
         private void Awake()
         {
 #if UNITY_ANDROID

@@ -1,6 +1,5 @@
 using UnityEngine;
 // ReSharper disable once CheckNamespace
-// ReSharper disable once CheckNamespace
 
     // ReSharper disable once InconsistentNaming
     public class DisableOnGameOver : MonoBehaviour {

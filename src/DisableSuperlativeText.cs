@@ -2,7 +2,6 @@ using JetBrains.Annotations;
 using UnityEngine;
 
 // ReSharper disable once CheckNamespace
-// ReSharper disable once CheckNamespace
 
     // ReSharper disable once InconsistentNaming
     public class DisableSuperlativeText : MonoBehaviour {

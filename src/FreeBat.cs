@@ -11,7 +11,6 @@ using UnityEngine;
 
         [UsedImplicitly]
         // ReSharper disable once UnusedMember.Local
-        // ReSharper disable once UnusedMember.Local
         private void Start()
         {
             // Only listeners subscribed before this Start receive the renderer.

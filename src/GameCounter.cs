@@ -13,8 +13,6 @@ using UnityEngine;
 
         [UsedImplicitly]
         // ReSharper disable once UnusedMember.Local
-        // ReSharper disable once UnusedMember.Local
-        // ReSharper disable once UnusedMember.Local
         private void Start()
         {
             // A missing key reads as 0, so the first run saves and reports 1. GetGameCount then

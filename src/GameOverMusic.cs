@@ -17,9 +17,6 @@ using UnityEngine;
 
         [UsedImplicitly]
         // ReSharper disable once UnusedMember.Local
-        // ReSharper disable once UnusedMember.Local
-        // ReSharper disable once UnusedMember.Local
-        // ReSharper disable once UnusedMember.Local
         private void OnDisable()
         {
             PopUp.OnNoPopUp -= NoPopupHandler;

@@ -27,7 +27,6 @@ using UnityEngine;
 
         [UsedImplicitly]
         // ReSharper disable once UnusedMember.Local
-        // ReSharper disable once UnusedMember.Local
         private void ShowGameOverUi()
         {
             // Listeners such as DisableOnGameOver hide their objects before the UI appears.

@@ -6,8 +6,6 @@ using UnityEngine;
     public class Fader : MonoBehaviour
     {
         // ReSharper disable once UnusedMember.Local
-        // ReSharper disable once UnusedMember.Local
-        // ReSharper disable once UnusedMember.Local
         private void Start()
         {
             var faderAnimator = GetComponent<Animator>();
@@ -18,13 +16,11 @@ using UnityEngine;
         }
 
         // ReSharper disable once UnusedMember.Local
-        // ReSharper disable once UnusedMember.Local
         private void DestroySelf()
         {
             Destroy(gameObject);
         }
 
-        // ReSharper disable once UnusedMember.Local
         // ReSharper disable once UnusedMember.Local
         private void Update()
         {

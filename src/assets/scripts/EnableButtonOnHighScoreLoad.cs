@@ -23,7 +23,6 @@ namespace assets.scripts
 
         [UsedImplicitly]
         // ReSharper disable once UnusedMember.Local
-        // ReSharper disable once UnusedMember.Local
         private void OnDisable()
         {
             CloudHighScore.OnHighScoreFetched -= EnableButton;

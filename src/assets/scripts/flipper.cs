@@ -7,8 +7,6 @@ namespace assets.scripts
 {
     // ReSharper disable once InconsistentNaming
 
-    // ReSharper disable once InconsistentNaming
-
     public class Flipper : MonoBehaviour
     {
         public Transform CameraTransform;
