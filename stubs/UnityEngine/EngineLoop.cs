@@ -242,23 +242,23 @@ namespace UnityEngine
                     co.Stack.Pop();
                     continue;
                 }
-                var y = top.Current;
-                var nested = y as IEnumerator;
+                var yielded = top.Current;
+                var nested = yielded as IEnumerator;
                 if (nested != null)
                 {
                     co.Stack.Push(nested);
                     continue;
                 }
                 var wait = new Wait {Frame = _frame};
-                var seconds = y as WaitForSeconds;
-                var realtime = y as WaitForSecondsRealtime;
+                var seconds = yielded as WaitForSeconds;
+                var realtime = yielded as WaitForSecondsRealtime;
                 if (seconds != null) wait.Until = Time.time + seconds.Seconds;
                 if (realtime != null)
                 {
                     wait.Until = Time.unscaledTime + realtime.Seconds;
                     wait.Realtime = true;
                 }
-                co.Waiting = y is Coroutine ? y : wait;
+                co.Waiting = yielded is Coroutine ? yielded : wait;
                 return;
             }
         }
