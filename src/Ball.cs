@@ -7,8 +7,8 @@ using Random = UnityEngine.Random;
 public class Ball : MonoBehaviour
 {
     public delegate void MissedAction();
-    public delegate void WhackHandler(int whackComboCouter, Transform ball);
-    public delegate void AfterHitBatEvents(int whackComboCouter, Transform ball);
+    public delegate void WhackHandler(int whackComboCounter, Transform ball);
+    public delegate void AfterHitBatEvents(int whackComboCounter, Transform ball);
     public delegate void BallStartAction(SpriteRenderer spriteRenderer);
 
     public static event Action OnVelocityChange;

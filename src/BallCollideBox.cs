@@ -36,19 +36,19 @@ public class BallCollideBox : MonoBehaviour
         if (!isActiveAndEnabled)
             return;
 
-        foreach (var boxColollider2D in _colliders)
+        foreach (var boxCollider in _colliders)
         {
             // At most one bat hit is sent per frame.
-            if (!IsTouchingBall(boxColollider2D))
+            if (!IsTouchingBall(boxCollider))
                 continue;
             Ball.gameObject.GetComponent<Ball>().CollideWithBat(_player);
             break;
         }
     }
 
-    private bool IsTouchingBall(Collider2D boxColilder2D)
+    private bool IsTouchingBall(Collider2D boxCollider)
     {
-        if (!boxColilder2D.IsTouching(Ball))
+        if (!boxCollider.IsTouching(Ball))
             return false;
 
         if (!_allowCollision)

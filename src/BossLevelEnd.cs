@@ -33,7 +33,7 @@ public class BossLevelEnd : MonoBehaviour {
         _isImpossibleMode = isImpossibleMode;
     }
 
-    private void EndLevel(Boss obj) {
+    private void EndLevel(Boss destroyedBoss) {
         // A boss destruction before completion is ignored, so destroying a single boss in
         // impossible mode does not end the run. The defeat is saved and reported once.
         if (!_endAfterExplode || _isDefeatSaved) {

@@ -33,7 +33,7 @@ public class BottomSmashCombo : MonoBehaviour {
 	/// Runs after each bat hit: if no bottom smash came since the last check, the combo restarts at
 	/// zero.
 	/// </summary>
-	private void CheckCombo(int whackcombocouter, Transform ball) {
+	private void CheckCombo(int whackComboCounter, Transform ball) {
 		if (!_isCombo) {
 			_combo = 0;
 		}

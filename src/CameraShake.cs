@@ -14,7 +14,7 @@ public class CameraShake : MonoBehaviour {
 		BossLevel.OnActivateBoss -= ShakeCamera;
 	}
 
-	private void ShakeCamera(GameObject obj) {
+	private void ShakeCamera(GameObject boss) {
 		GetComponent<Animator>().SetTrigger("shake");
 	}
 }

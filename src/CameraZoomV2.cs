@@ -78,9 +78,9 @@ public class CameraZoomV2 : MonoBehaviour
 		{
 			// The increase grows on taller screens: at 9:16 the factor is 1, and at 9:19.5 it is
 			// about 1.22.
-			float num = BossIntroMaxSizeIncrease * ((float)Screen.height / (float)Screen.width) * (9f / 16f);
-			MaxSize += num;
-			MaxY += num;
+			float increase = BossIntroMaxSizeIncrease * ((float)Screen.height / Screen.width) * (9f / 16f);
+			MaxSize += increase;
+			MaxY += increase;
 		}
 	}
 
@@ -99,7 +99,7 @@ public class CameraZoomV2 : MonoBehaviour
 		_zoomInT = 0f;
 	}
 
-	private void CancelZoom(int whackcombocouter, Transform ball)
+	private void CancelZoom(int whackComboCounter, Transform ball)
 	{
 		_zoomOut = false;
 		_followBall = true;
@@ -114,12 +114,12 @@ public class CameraZoomV2 : MonoBehaviour
 	{
 		// This only applies to screens narrower than 9:16. For example, at 9:18 MaxX, MaxY and the
 		// ball range scale by 0.889, and MaxSize by 1.125.
-		if ((float)Screen.width / (float)Screen.height < 9f / 16f)
+		if ((float)Screen.width / Screen.height < 9f / 16f)
 		{
-			MaxX = MaxX * ((float)Screen.width / (float)Screen.height) * 16f / 9f;
-			MaxY = MaxY * ((float)Screen.width / (float)Screen.height) * 16f / 9f;
-			MaxSize = MaxSize * ((float)Screen.height / (float)Screen.width) * (9f / 16f);
-			_ballPosXMaxLerp = _ballPosXMaxLerp * ((float)Screen.width / (float)Screen.height) * 16f / 9f;
+			MaxX = MaxX * ((float)Screen.width / Screen.height) * 16f / 9f;
+			MaxY = MaxY * ((float)Screen.width / Screen.height) * 16f / 9f;
+			MaxSize = MaxSize * ((float)Screen.height / Screen.width) * (9f / 16f);
+			_ballPosXMaxLerp = _ballPosXMaxLerp * ((float)Screen.width / Screen.height) * 16f / 9f;
 		}
 		_ballTransform = BallObj.transform;
 		_camera = GetComponent<Camera>();
@@ -138,11 +138,11 @@ public class CameraZoomV2 : MonoBehaviour
 	/// </summary>
 	private void LateUpdate()
 	{
-		float num;
+		float t;
 		if (_zoomIn)
 		{
-			num = ZoomInStep();
-			MoveCamera(num);
+			t = ZoomInStep();
+			MoveCamera(t);
 		}
 		else if (_zoomOut || _followBall)
 		{
@@ -153,8 +153,8 @@ public class CameraZoomV2 : MonoBehaviour
 			}
 			// Ball x of -5 maps to 0 and _ballPosXMaxLerp (19 by default) maps to 1, so x=7 gives
 			// 0.5. Values outside that range are clamped.
-			num = Mathf.InverseLerp(-5f, _ballPosXMaxLerp, x);
-			MoveCamera(num);
+			t = Mathf.InverseLerp(-5f, _ballPosXMaxLerp, x);
+			MoveCamera(t);
 		}
 	}
 
@@ -169,14 +169,13 @@ public class CameraZoomV2 : MonoBehaviour
 		t = Mathf.Clamp(t, 0f, 1f);
 		float x = Mathf.SmoothStep(MinX, MaxX, t);
 		float y = Mathf.SmoothStep(MinY, MaxY, t);
-		base.transform.localPosition = new Vector2(x, y);
+		transform.localPosition = new Vector2(x, y);
 	}
 
 	private void MoveZoom(float t)
 	{
 		t = Mathf.Clamp(t, 0f, 1f);
-		float orthographicSize = Mathf.SmoothStep(_currMinSize, MaxSize, t);
-		_camera.orthographicSize = orthographicSize;
+		_camera.orthographicSize = Mathf.SmoothStep(_currMinSize, MaxSize, t);
 	}
 
 	private float ZoomInStep()

@@ -77,9 +77,9 @@ public class CameraZoomV3 : MonoBehaviour
 	{
 		if (MaxSize <= _origMaxSize)
 		{
-			float num = BossIntroMaxSizeIncrease * ((float)Screen.height / (float)Screen.width) * (9f / 16f);
-			MaxSize += num;
-			MaxY += num;
+			float increase = BossIntroMaxSizeIncrease * ((float)Screen.height / Screen.width) * (9f / 16f);
+			MaxSize += increase;
+			MaxY += increase;
 		}
 	}
 
@@ -102,7 +102,7 @@ public class CameraZoomV3 : MonoBehaviour
 		_zoomInT = 0f;
 	}
 
-	private void HandleBallHitBat(int whackcombocouter, Transform ball)
+	private void HandleBallHitBat(int whackComboCounter, Transform ball)
 	{
 		// A bat hit only stops the zoom-out; the follow target stays the same.
 		_zoomOut = false;
@@ -118,12 +118,12 @@ public class CameraZoomV3 : MonoBehaviour
 
 	private void Start()
 	{
-		if ((float)Screen.width / (float)Screen.height < 9f / 16f)
+		if ((float)Screen.width / Screen.height < 9f / 16f)
 		{
-			MaxX = MaxX * ((float)Screen.width / (float)Screen.height) * 16f / 9f;
-			MaxY = MaxY * ((float)Screen.width / (float)Screen.height) * 16f / 9f;
-			MaxSize = MaxSize * ((float)Screen.height / (float)Screen.width) * (9f / 16f);
-			_ballPosXMaxLerp = _ballPosXMaxLerp * ((float)Screen.width / (float)Screen.height) * 16f / 9f;
+			MaxX = MaxX * ((float)Screen.width / Screen.height) * 16f / 9f;
+			MaxY = MaxY * ((float)Screen.width / Screen.height) * 16f / 9f;
+			MaxSize = MaxSize * ((float)Screen.height / Screen.width) * (9f / 16f);
+			_ballPosXMaxLerp = _ballPosXMaxLerp * ((float)Screen.width / Screen.height) * 16f / 9f;
 		}
 		_ballTransform = BallObj.transform;
 		_camera = GetComponent<Camera>();
@@ -135,11 +135,11 @@ public class CameraZoomV3 : MonoBehaviour
 
 	private void Update()
 	{
-		float num;
+		float t;
 		if (_zoomIn)
 		{
-			num = ZoomInStep();
-			MoveCamera(num);
+			t = ZoomInStep();
+			MoveCamera(t);
 		}
 		else if (_zoomOut || _followBall || _followWall)
 		{
@@ -152,15 +152,15 @@ public class CameraZoomV3 : MonoBehaviour
 			// it ends, a wall hit during the zoom-out ends up following the ball.
 			if (_zoomOut || _followBall)
 			{
-				num = Mathf.InverseLerp(-5f, _ballPosXMaxLerp, x);
-				MoveCamera(num);
+				t = Mathf.InverseLerp(-5f, _ballPosXMaxLerp, x);
+				MoveCamera(t);
 			}
 			else if (_followWall)
 			{
 				x = Wall.localPosition.x;
 				// Wall x of 0 maps to 0 and 21 maps to 1, so x=10.5 gives 0.5.
-				num = Mathf.InverseLerp(0f, 21f, x);
-				MoveCamera(num);
+				t = Mathf.InverseLerp(0f, 21f, x);
+				MoveCamera(t);
 			}
 		}
 	}
@@ -176,13 +176,12 @@ public class CameraZoomV3 : MonoBehaviour
 		// Mathf.Lerp clamps t to 0..1.
 		float x = Mathf.Lerp(MinX, MaxX, t);
 		float y = Mathf.Lerp(MinY, MaxY, t);
-		base.transform.localPosition = new Vector2(x, y);
+		transform.localPosition = new Vector2(x, y);
 	}
 
 	private void MoveZoom(float t)
 	{
-		float orthographicSize = Mathf.Lerp(_currMinSize, MaxSize, t);
-		_camera.orthographicSize = orthographicSize;
+		_camera.orthographicSize = Mathf.Lerp(_currMinSize, MaxSize, t);
 	}
 
 	private float ZoomInStep()

@@ -61,13 +61,13 @@ public class CanJump : StateMachineBehaviour
 		float y = Camera.main.WorldToScreenPoint(tapPos).y;
 		// This checks the bottom half of the screen. The integer division means a height of 1081
 		// gives 540.
-		bool flag = y < (float)(Screen.height / 2);
+		bool isBottomHalf = y < Screen.height / 2;
 		if (Player.IsSinglePlayer)
 		{
 			return true;
 		}
 		// Player one owns the bottom half of the screen, the other player the top.
-		return _player.IsPlayerOne == flag;
+		return _player.IsPlayerOne == isBottomHalf;
 	}
 
 	private void HandleWhack()

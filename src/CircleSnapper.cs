@@ -45,9 +45,9 @@ public class CircleSnapper : MonoBehaviour {
         // seconds.
         _currSnapTime += Time.deltaTime;
         var percentage = _currSnapTime / SnapTime;
-        var newZ = Mathf.Lerp(_start, _end, percentage);
+        var newY = Mathf.Lerp(_start, _end, percentage);
         // Only the Y rotation is kept, and any X or Z rotation is reset to 0.
-        transform.localEulerAngles = new Vector3(0, newZ, 0);
+        transform.localEulerAngles = new Vector3(0, newY, 0);
             
         if (percentage < 1) {
             return;

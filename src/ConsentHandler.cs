@@ -100,12 +100,12 @@ using UnityEngine.SceneManagement;
             // Refused consents are skipped. A given consent is stale when its date is missing or
             // "0", or when TimeScopeChecker.IsNowNewMonth says so; stale consents send the player
             // back to the consent scene.
-            foreach (var consentPair in _consents.Keys)
+            foreach (var consentTarget in _consents.Keys)
             {
-                var consentValue = _consents[consentPair];
+                var consentValue = _consents[consentTarget];
                 if (!consentValue) continue;
 
-                var dateString = PlayerPrefs.GetString(GetDateKey(consentPair));
+                var dateString = PlayerPrefs.GetString(GetDateKey(consentTarget));
                 // The stored date is DateTime.ToBinary output, so long.Parse throws on any other
                 // non-empty text.
                 if (!string.IsNullOrEmpty(dateString) 

@@ -22,7 +22,7 @@ public class EveningElfMission : MissionListener
         Ball.OnHitBat -= BallHitBatHandler;
     }
 
-    private void BallHitBatHandler(int whackcombocouter, Transform ball)
+    private void BallHitBatHandler(int whackComboCounter, Transform ball)
     {
         _whacks += 1;
     }

@@ -64,17 +64,17 @@ public class GreyScaler : MonoBehaviour
 
     private void MakeGrey()
     {
-        Image[] comps = GetComponentsInChildren<Image>();
-        foreach (Image comp in comps)
+        Image[] images = GetComponentsInChildren<Image>();
+        foreach (Image image in images)
         {
             // ExcludeImages may be null, but ExcludeGameObjectNames must be assigned or this
             // throws.
-            if (ExcludeImages != null && ExcludeImages.Contains(comp) ||
-                ExcludeGameObjectNames.Contains(comp.gameObject.name))
+            if (ExcludeImages != null && ExcludeImages.Contains(image) ||
+                ExcludeGameObjectNames.Contains(image.gameObject.name))
                 continue;
             // Only active children are found, so objects enabled later pick up the material on the
             // next Update.
-            comp.material = _currMaterial;
+            image.material = _currMaterial;
         }
 
         SpriteRenderer[] spriteRenderers = GetComponentsInChildren<SpriteRenderer>();
@@ -89,14 +89,14 @@ public class GreyScaler : MonoBehaviour
 
     private void MakeColorful()
     {
-        Image[] comps = GetComponentsInChildren<Image>();
-        foreach (Image comp in comps)
+        Image[] images = GetComponentsInChildren<Image>();
+        foreach (Image image in images)
         {
-            if (ExcludeImages != null && ExcludeImages.Contains(comp) ||
-                ExcludeGameObjectNames.Contains(comp.gameObject.name))
+            if (ExcludeImages != null && ExcludeImages.Contains(image) ||
+                ExcludeGameObjectNames.Contains(image.gameObject.name))
                 continue;
             // A null material makes the Image fall back to its default UI material.
-            comp.material = null;
+            image.material = null;
         }
 
         SpriteRenderer[] spriteRenderers = GetComponentsInChildren<SpriteRenderer>();

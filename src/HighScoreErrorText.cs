@@ -16,7 +16,7 @@ public class HighScoreErrorText : MonoBehaviour
     /// </summary>
     private void Start()
     {
-        Text m_text = GetComponent<Text>();
-        m_text.text = AndroidErrorText;
+        Text text = GetComponent<Text>();
+        text.text = AndroidErrorText;
     }
 }

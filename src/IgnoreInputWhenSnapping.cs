@@ -30,7 +30,7 @@ public class IgnoreInputWhenSnapping : MonoBehaviour
         _inputHandler.ReadInput = false;
     }
 
-    private void AllowInput(CircleSnapper gridsnapper, float angle)
+    private void AllowInput(CircleSnapper circleSnapper, float angle)
     {
         _inputHandler.ReadInput = true;
     }

@@ -31,16 +31,16 @@ public class InputHandler : MonoBehaviour {
 	public List<Vector2> Presses { get; private set; }
 
 	private void OnEnable() {
-		PauseButton.OnPauseClick += IngoreInput;
+		PauseButton.OnPauseClick += IgnoreInput;
 		ResumeButton.OnResumeClick += ReadInput;
 	}
 
 	private void OnDisable() {
-		PauseButton.OnPauseClick -= IngoreInput;
+		PauseButton.OnPauseClick -= IgnoreInput;
 		ResumeButton.OnResumeClick -= ReadInput;
 	}
 
-	private void IngoreInput() {
+	private void IgnoreInput() {
 		this.ReadPresses = false;
 	}
 

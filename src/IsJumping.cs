@@ -23,7 +23,7 @@ public class IsJumping : StateMachineBehaviour {
 		Ball.OnHitBat -= BallHitBatHandler;
 	}
 
-	private void BallHitBatHandler(int whackcombocouter, Transform ball) {
+	private void BallHitBatHandler(int whackComboCounter, Transform ball) {
 		// Bat hits outside this state are ignored, so only hits during the jump are reported as in
 		// the air.
 		if (!this._active) {

@@ -28,7 +28,7 @@ public class IsWhackingInAir : StateMachineBehaviour {
 	/// Reports the hit only while the in-air whack state is playing; hits at other times are
 	/// ignored.
 	/// </summary>
-	private void BallHitBatHandler (int whackcombocouter, Transform ball) {
+	private void BallHitBatHandler (int whackComboCounter, Transform ball) {
 		if (!_active) {
 			return;
 		}

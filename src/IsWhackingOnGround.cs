@@ -28,7 +28,7 @@ public class IsWhackingOnGround : StateMachineBehaviour {
 	/// Reports a ground hit only while this state is playing; unlike the in-air version it passes
 	/// no ball.
 	/// </summary>
-	private void BallHitBatHandler (int whackcombocouter, Transform ball) {
+	private void BallHitBatHandler (int whackComboCounter, Transform ball) {
 		if (!_active) {
 			return;
 		}

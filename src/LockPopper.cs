@@ -4,7 +4,7 @@ using JetBrains.Annotations;
 
 public class LockPopper : MonoBehaviour {
 
-	private PlayerAvatar _player;
+	private PlayerAvatar _playerAvatar;
 
 	[UsedImplicitly]
 	private void Awake() {
@@ -16,7 +16,7 @@ public class LockPopper : MonoBehaviour {
 			t = t.parent;
 			unlocker = t.GetComponent<PlayerAvatarUnlocker>();
 			if (unlocker == null) continue;
-			this._player = unlocker.PlayerAvatar;
+			this._playerAvatar = unlocker.PlayerAvatar;
 		}
 	}
 
@@ -33,8 +33,8 @@ public class LockPopper : MonoBehaviour {
 	/// <summary>
 	/// Only the lock belonging to the selected avatar plays its pop animation.
 	/// </summary>
-	private void Pop(PlayerAvatar player) {
-		if (player != _player) {
+	private void Pop(PlayerAvatar playerAvatar) {
+		if (playerAvatar != _playerAvatar) {
 			return;
 		}
 		GetComponent<Animator>().SetTrigger("pop");

@@ -52,10 +52,10 @@ public class MoveBallToPlaceAndShowAfterMenuIn : MonoBehaviour {
         var oldZPos = transform.parent.position.z;
         // Keeps the ball's offset from its parent so the ball itself, not the parent, lands on
         // Target.
-        var distance = transform.parent.position - transform.position;
+        var offset = transform.parent.position - transform.position;
         // Target is a screen-space rect, so its position is converted through the player camera.
         var targetPos = PlayerCam.ScreenToWorldPoint(Target.position);
-        var newPos = targetPos + distance;
+        var newPos = targetPos + offset;
         newPos.z = oldZPos;
         transform.parent.position = newPos;
 

@@ -23,7 +23,7 @@ public class NativeShare : MonoBehaviour
 	void ShowNativeShare()
 	{
 		// Passed to the sharing call as its link text.
-		var bundleId = "https://www.game-share.example";
-		VSSHARE.DOShareScreenshot(bundleId, ShareType.Native);
+		var shareLink = "https://www.game-share.example";
+		VSSHARE.DOShareScreenshot(shareLink, ShareType.Native);
 	}
 }

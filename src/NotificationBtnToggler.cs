@@ -37,8 +37,8 @@ public class NotificationBtnToggler : MonoBehaviour {
         ShowBtn(!IsEnableBtn);
     }
 
-    private void ShowBtn(bool isEnableBtn)
+    private void ShowBtn(bool isVisible)
     {
-        NotificationBtnParent.SetActive(isEnableBtn);
+        NotificationBtnParent.SetActive(isVisible);
     }
 }

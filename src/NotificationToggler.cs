@@ -19,8 +19,7 @@ public class NotificationToggler : MonoBehaviour
 
     private static void ToggleNotificationAllowed(bool isAllowed)
     {
-        var val = isAllowed ? 1 : 0;
-        PlayerPrefs.SetInt(NotificationAllowedKey, val);
+        PlayerPrefs.SetInt(NotificationAllowedKey, isAllowed ? 1 : 0);
         PlayerPrefs.Save();
     }
 

@@ -274,7 +274,7 @@ public class Player : MonoBehaviour
 		}
 	}
 
-	private void EnableAllBallColliders(int whackComboCouter, Transform ball)
+	private void EnableAllBallColliders(int whackComboCounter, Transform ball)
 	{
 		// Runs once per serve; ResetServe clears the flag for the next ball.
 		if (_didHitBall) return;

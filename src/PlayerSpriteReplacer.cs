@@ -64,26 +64,26 @@ public class PlayerSpriteReplacer : MonoBehaviour
 
     private void CopySpritesFromSelected(GameObject selected)
     {
-        var targetSpriteRenderers = 
+        var sourceSpriteRenderers = 
             selected.GetComponentsInChildren<SpriteRenderer>(true);
-        var sourceSpriteRenderers = GetComponentsInChildren<SpriteRenderer>(true);
+        var targetSpriteRenderers = GetComponentsInChildren<SpriteRenderer>(true);
 
         // Both sorts only affect the order of the arrays; matching is still done by searching for
         // an equal name.
-        Array.Sort(targetSpriteRenderers, new GameObjectNameComparer());
         Array.Sort(sourceSpriteRenderers, new GameObjectNameComparer());
+        Array.Sort(targetSpriteRenderers, new GameObjectNameComparer());
 
-        Debug.Log(targetSpriteRenderers.Length);
         Debug.Log(sourceSpriteRenderers.Length);
+        Debug.Log(targetSpriteRenderers.Length);
 
-        for (var targetIndex = 0; 
-            targetIndex < targetSpriteRenderers.Length; 
-            targetIndex++)
+        for (var sourceIndex = 0; 
+            sourceIndex < sourceSpriteRenderers.Length; 
+            sourceIndex++)
         {
-            var targetGameObjectName = 
-                targetSpriteRenderers[targetIndex].gameObject.name;
+            var sourceGameObjectName = 
+                sourceSpriteRenderers[sourceIndex].gameObject.name;
             // Renderers whose names start with "bat" are skipped.
-            if (targetGameObjectName.StartsWith("bat"))
+            if (sourceGameObjectName.StartsWith("bat"))
             {
                 /// spiker has a child for arms so skip it
                 continue;
@@ -91,36 +91,36 @@ public class PlayerSpriteReplacer : MonoBehaviour
 
             SpriteRenderer targetSpriteRenderer = null;
             // A null sprite on the chosen character leaves the matching local renderer unchanged.
-            if(targetSpriteRenderers[targetIndex].sprite == null)
+            if(sourceSpriteRenderers[sourceIndex].sprite == null)
             {
                 Debug.Log("sourceSprite == null for: " + 
-                    targetGameObjectName);
+                    sourceGameObjectName);
                 continue;
             }
 
             // With duplicate names, only the first local renderer in sorted order receives the
             // sprite.
-            for (int sourceIndex = 0; 
-                sourceIndex < sourceSpriteRenderers.Length; 
-                sourceIndex++)
+            for (int targetIndex = 0; 
+                targetIndex < targetSpriteRenderers.Length; 
+                targetIndex++)
             {
-                var sourceGameObjectName = 
-                    sourceSpriteRenderers[sourceIndex].gameObject.name;
-                if (sourceGameObjectName != targetGameObjectName)
+                var targetGameObjectName = 
+                    targetSpriteRenderers[targetIndex].gameObject.name;
+                if (targetGameObjectName != sourceGameObjectName)
                 {
                     continue;
                 }
-                targetSpriteRenderer = sourceSpriteRenderers[sourceIndex];
+                targetSpriteRenderer = targetSpriteRenderers[targetIndex];
                 break;
             }
             if(targetSpriteRenderer == null)
             {
                 Debug.Log("targetSprite == null for: " + 
-                    targetGameObjectName);
+                    sourceGameObjectName);
                 continue;
             }
             targetSpriteRenderer.sprite = 
-                targetSpriteRenderers[targetIndex].sprite;
+                sourceSpriteRenderers[sourceIndex].sprite;
         }
     }
 

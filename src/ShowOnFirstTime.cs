@@ -6,15 +6,15 @@ public class ShowOnFirstTime : MonoBehaviour {
     [UsedImplicitly]
     void OnEnable() {
         // Only shows the image; it never hides it again.
-        FirstTimeChecker.OnFirstTime += Shower;
+        FirstTimeChecker.OnFirstTime += ShowImage;
     }
 
     [UsedImplicitly]
     void OnDisable() {
-        FirstTimeChecker.OnFirstTime -= Shower;
+        FirstTimeChecker.OnFirstTime -= ShowImage;
     }
 
-    void Shower() {
+    void ShowImage() {
         GetComponent<Image>().enabled = true;
     }
 }

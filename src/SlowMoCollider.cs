@@ -28,10 +28,10 @@ public class SlowMoCollider : MonoBehaviour {
 
             // Sets the global time scale; nothing here puts it back.
             Time.timeScale = TimeScale;
-            Vector2 tempvec = coll.gameObject.GetComponent<Rigidbody2D>().velocity;
+            Vector2 velocity = coll.gameObject.GetComponent<Rigidbody2D>().velocity;
             // BallSlowDown must not be zero, or the velocity becomes infinite or NaN.
-            tempvec /= BallSlowDown;
-            coll.gameObject.GetComponent<Rigidbody2D>().velocity = tempvec;
+            velocity /= BallSlowDown;
+            coll.gameObject.GetComponent<Rigidbody2D>().velocity = velocity;
         }
     }
 }

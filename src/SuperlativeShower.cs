@@ -54,11 +54,11 @@ public class SuperlativeShower : MonoBehaviour
 
     private void ShowSuperlative()
     {
-        // Random.Range with ints excludes the max, so j is always a valid index; an empty Texts
+        // Random.Range with ints excludes the max, so index is always valid; an empty Texts
         // array would throw.
-        var j = Random.Range(0, Texts.Length);
+        var index = Random.Range(0, Texts.Length);
 
-        Texts[j].SetActive(true);
+        Texts[index].SetActive(true);
     }
 
     private void DisableAllOtherTexts()

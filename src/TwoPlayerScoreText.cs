@@ -16,7 +16,7 @@ public class TwoPlayerScoreText : MonoBehaviour {
         Ball.OnHitBat -= BallHitBatHandler;
     }
 
-    private void BallHitBatHandler(int whackcombocouter, Transform ball)
+    private void BallHitBatHandler(int whackComboCounter, Transform ball)
     {
         // The score text stays hidden until the first bat hit.
         GetComponent<Text>().enabled = true;

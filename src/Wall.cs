@@ -48,7 +48,7 @@ public class Wall : MonoBehaviour
         _force = new Vector2(ForwardSpeed, 0);
 	}
 
-    private void StartMoving(int whackcombocouter, Transform ball)
+    private void StartMoving(int whackComboCounter, Transform ball)
     {
         _shouldMove = true;
     }
@@ -103,7 +103,7 @@ public class Wall : MonoBehaviour
         ForwardSpeed *= 1.2f;
     }
 
-    private void IncreaseWallSpeedForBossLevel(Boss arg1, bool arg2)
+    private void IncreaseWallSpeedForBossLevel(Boss boss, bool isImpossibleMode)
     {
         // Multiplies again on each boss level start, so effects stack.
         ForwardSpeed *= BossLevelSpeedIncreaseFactor;

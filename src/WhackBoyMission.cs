@@ -30,10 +30,10 @@ public class WhackBoyMission : MissionListener
         Ball.OnHitBat -= BallHitBatHandler;
     }
 
-    private void BallHitBatHandler(int whackcombocouter, Transform ball)
+    private void BallHitBatHandler(int whackComboCounter, Transform ball)
     {
         // Example: with a length of 20, the combo counter must report 20 or more.
-        if (whackcombocouter < WhackComboLength) return;
+        if (whackComboCounter < WhackComboLength) return;
         CompleteMission();
     }
 

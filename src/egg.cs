@@ -7,7 +7,6 @@ using JetBrains.Annotations;
     {
         [UsedImplicitly]
         // ReSharper disable once UnusedMember.Local
-        // ReSharper disable once UnusedMember.Local
         private void Start()
         {
             MoveInRandomVector();
@@ -19,7 +18,7 @@ using JetBrains.Annotations;
             var transform = GetComponent<Transform>();
             // Shifts the start position by up to 2 units on each axis, e.g. (1.5, -0.3). The
             // Vector2 cast sets z to 0.
-            var vector = new Vector2(Random.Range(-2f, 2f), Random.Range(-2f, 2f));
-            transform.position = (Vector2) transform.position + vector;
+            var offset = new Vector2(Random.Range(-2f, 2f), Random.Range(-2f, 2f));
+            transform.position = (Vector2) transform.position + offset;
         }
     }

@@ -70,7 +70,7 @@ namespace assets.scripts {
         /// <summary>
         /// The player is shown fully at the moment of the hit, then the fade restarts from zero.
         /// </summary>
-        private void ShowAndFadeOutPlayer(int whackcombocouter, Transform ball) {
+        private void ShowAndFadeOutPlayer(int whackComboCounter, Transform ball) {
             SetPlayerAlpha(1);
             FadeOutPlayer();
         }

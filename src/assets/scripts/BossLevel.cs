@@ -152,13 +152,13 @@ namespace assets.scripts {
             Boss boss = GetNextBoss();
 
             // Bosses are searched among the parent's children, including inactive ones.
-            var bosses = transform.parent.GetComponentsInChildren<BossType>(true);
-            foreach (BossType b in bosses) {
-                if (b.Boss != boss) {
+            var bossTypes = transform.parent.GetComponentsInChildren<BossType>(true);
+            foreach (BossType bossType in bossTypes) {
+                if (bossType.Boss != boss) {
                     continue;
                 }
 
-                _boss = b.gameObject;
+                _boss = bossType.gameObject;
                 break;
             }
 

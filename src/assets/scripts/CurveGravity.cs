@@ -1,12 +1,9 @@
 // ReSharper disable once CheckNamespace
-// ReSharper disable once CheckNamespace
 
 using UnityEngine;
 
 namespace assets.scripts
 {
-    // ReSharper disable once InconsistentNaming
-
     // ReSharper disable once InconsistentNaming
 
     public class CurveGravity : MonoBehaviour
@@ -62,7 +59,7 @@ namespace assets.scripts
 
         // ReSharper disable once UnusedParameter.Local
         // ReSharper disable UnusedParameter.Local
-        private void NormalGravity(int whackcombocouter, Transform ball)
+        private void NormalGravity(int whackComboCounter, Transform ball)
         {
             // Adapter for the bat-hit event. The combo count and ball arguments are not needed.
             NormalGravity();
